@@ -1,0 +1,10 @@
+namespace Quests
+{
+    public class TriggerEvents
+    {
+        /// <summary>
+        /// When this event arrives, triggers cast its metadata to QuestFinishedMetadata.
+        /// </summary>
+        public const string QUEST_COMPLETE = "QuestComplete";
+    }
+}
