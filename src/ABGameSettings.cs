@@ -95,7 +95,7 @@ public class ABGameSettings : MonoSingleton<ABGameSettings>
 
     private void LoadData()
     {
-        string savedGroup = SaveDataManager.GetString(SaveKeys.AB_GROUP_KEY);
+        string savedGroup = SaveDataManager.GetString(BucketABSettings.AB_GROUP_KEY);
         bool isEmpty = string.IsNullOrEmpty(savedGroup);
 
         if (!isEmpty)
@@ -114,12 +114,12 @@ public class ABGameSettings : MonoSingleton<ABGameSettings>
 
     private void SaveData()
     {
-        SaveDataManager.SetString(SaveKeys.AB_GROUP_KEY, m_currentGroup.m_name);
+        SaveDataManager.SetString(BucketABSettings.AB_GROUP_KEY, m_currentGroup.m_name);
     }
 
     private bool HasAlreadyBeenGivenAGroup()
     {
-        string savedGroup = SaveDataManager.GetString(SaveKeys.AB_GROUP_KEY);
+        string savedGroup = SaveDataManager.GetString(BucketABSettings.AB_GROUP_KEY);
         bool empty = string.IsNullOrEmpty(savedGroup);
 
         return !empty;

@@ -4,7 +4,6 @@ using Core.Audio;
 using EvrarioObjects;
 using Core.Utils;
 using Core.Events;
-using Core.ThirdParty.GoogleHelpers;
 using UI;
 using UI.Popups;
 

@@ -18,7 +18,7 @@ public class PlankPlayerHandler : PlayerHandler
     protected override void CreatePlayer(){
 
         Dictionary<string, string> p = new Dictionary<string, string>();
-        p.Add("FTUE_ABTEST_ID", MonoSingleton<FTUEABGameSettings>.Instance.GetCurrentGroupID());
+        p.Add("FTUE_ABTEST_ID", MonoSingleton<ABGameSettings>.Instance.GetCurrentGroupID());
         Hashtable hashtable = new Hashtable(p);
 
         m_playerServer.CreatePlayer(hashtable);

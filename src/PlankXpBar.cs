@@ -1,6 +1,5 @@
 using Core.Utils;
 using UI;
-using UI.Widgets;
 using UnityEngine;
 using UnityEngine.UI;
 using Core.XP;

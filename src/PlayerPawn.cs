@@ -7,7 +7,6 @@ using Core.Analytics;
 using Core.Audio;
 using Core.Events;
 using Core.Localisation;
-using UI.Widgets;
 using UI.Popups;
 using UI;
 using UnityEngine;

@@ -1,11 +1,9 @@
 using Core.Audio;
-using Core.Sniffer;
 using Core.Utils;
 using Core.Analytics;
 using Core.Localisation;
 using Evrario.Market;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using PlankServerObjects;
 using Core.GDPR;

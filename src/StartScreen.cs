@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using CrossPromotion;
 using EvrarioObjects;
 using Core.Analytics;
 using Core.Audio;
@@ -11,7 +10,6 @@ using Evrario.Market;
 using PlankServerObjects;
 using UnityEngine;
 using UnityEngine.UI;
-using ButtonTemplateOptions = UI.ButtonTemplateOptions;
 
 public partial class StartScreen : UI.XPBarScreen
 {

@@ -1,9 +1,7 @@
-using Core.EmotionalRescue;
 using Core.Utils;
 using PlankServerObjects;
 using System.Collections.Generic;
 using UnityEngine;
-using Core.Sniffer;
 
 /// <summary>
 /// Keeps the chain of rescued animals that follow the player. Each animal follows the one before

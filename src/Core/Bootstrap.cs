@@ -8,7 +8,6 @@ using Core.Debugging;
 using Core.Analytics;
 using Core.Events;
 using Core.Localisation;
-using Core.Utils.Facebook;
 using Evrario;
 using Evrario.Market;
 using SharedSystems;

@@ -1,0 +1,44 @@
+using Core;
+using Core.Utils;
+using Evrario;
+
+/// <summary>
+/// This game's start-up: its own player handler and settings manager, and the start screen as the
+/// last step.
+/// </summary>
+public class PlankBootstrap : Bootstrap
+{
+    /// <summary>
+    /// Cross-promotion has no interstitials or banners of its own in this game.
+    /// </summary>
+    protected override void InitCrossPromotionInterstitialsAndBanners()
+    {
+    }
+
+    /// <summary>
+    /// Interstitials may show from the start; only a no-ads purchase stops them.
+    /// </summary>
+    protected override void InitAdsCanShowInterstitial()
+    {
+    }
+
+    protected override void InitPlayerHandler()
+    {
+        MonoSingleton<PlayerHandler>.GetTypedInstance<PlankPlayerHandler>();
+    }
+
+    protected override void InitGameSettings()
+    {
+        MonoSingleton<GameSettingsManager>.GetTypedInstance<PlankGameSettingsManager>();
+    }
+
+    protected override void AmmendInitList()
+    {
+        m_initList.Add(ShowStartScreen);
+    }
+
+    private void ShowStartScreen()
+    {
+        PlankScreenManager.ReplaceScreen(ScreenID.START_SCREEN);
+    }
+}

@@ -1,0 +1,9 @@
+namespace UI
+{
+    /// <summary>
+    /// A screen that ScreenManager shows from its prefab.
+    /// </summary>
+    public class Screen : BaseBehaviour
+    {
+    }
+}
