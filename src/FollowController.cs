@@ -16,6 +16,7 @@ public class FollowController : BaseBehaviour, IFollowTarget
     private bool m_hasStoredState;
     private float m_spacing;
     private bool m_caged;
+    private bool m_joined;
     private bool m_walking;
 
     protected override void Awake()
@@ -58,7 +59,9 @@ public class FollowController : BaseBehaviour, IFollowTarget
             return;
         }
         Vector3 toTarget = m_target.GetPosition() - transform.position;
-        bool walking = toTarget.magnitude > m_spacing + 0.01f;
+        // A freed animal waits where it is until its target has come within spacing of it.
+        m_joined |= toTarget.magnitude <= m_spacing;
+        bool walking = m_joined && toTarget.magnitude > m_spacing + 0.01f;
         if (walking)
         {
             transform.position = m_target.GetPosition() - toTarget.normalized * m_spacing;

@@ -39,6 +39,7 @@ public static class Harness
         Application.platform = RuntimePlatform.Android;
         Application.advertisingTrackingEnabled = true;
         CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        UnityEngine.Random.InitState(1);
         ServiceLog.Calls.Clear();
         AudioSource.played.Clear();
         Application.openedURLs.Clear();
@@ -50,6 +51,37 @@ public static class Harness
         }
         SceneBuilder.Build();
         Engine.Step();
+    }
+
+    /// <summary>
+    /// Presses Start and waits until the player, turned to the first platform, may grow a plank.
+    /// </summary>
+    public static void StartGame()
+    {
+        Find<StartScreen>().OnStartPressed();
+        Engine.Wait(1.5f);
+    }
+
+    public static Platform NextPlatform()
+    {
+        return Engine.SceneComponents(true).OfType<Platform>().Last();
+    }
+
+    /// <summary>
+    /// Holds and lets go so that the plank ends `offset` past the next platform's centre; the
+    /// plank grows 0.1 a frame.
+    /// </summary>
+    public static void LayPlank(float offset)
+    {
+        Vector3 toNext = NextPlatform().transform.position - Find<PlayerPawn>().transform.position;
+        float length = new Vector3(toNext.x, 0f, toNext.z).magnitude - 0.75f + offset;
+        GameObject touchArea = Engine.Find("TouchArea");
+        Engine.PointerDown(touchArea);
+        for (int i = 0; i < Math.Round(length / 0.1f); i++)
+        {
+            Engine.Step();
+        }
+        Engine.PointerUp(touchArea);
     }
 
     public static T Find<T>() where T : UnityEngine.Object
