@@ -326,9 +326,10 @@ namespace UnityEngine
             {
                 return;
             }
-            List<Component> components = new List<Component>();
+            // Plain reference tests: a destroyed object already compares equal to null.
             GameObject go = obj as GameObject;
-            if (go != null)
+            List<Component> components = new List<Component>();
+            if ((object)go != null)
             {
                 Collect(go, components, false);
             }
@@ -350,12 +351,12 @@ namespace UnityEngine
                     SendMessage(c, "OnDestroy");
                 }
                 c.m_destroyed = true;
-                c.m_gameObject.m_destroyed |= go != null;
+                c.m_gameObject.m_destroyed |= (object)go != null;
             }
             obj.m_destroyed = true;
-            if (go != null)
+            if ((object)go != null)
             {
-                if (go.transform.m_parent != null)
+                if ((object)go.transform.m_parent != null)
                 {
                     go.transform.m_parent.m_children.Remove(go.transform);
                 }

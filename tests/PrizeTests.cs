@@ -1,0 +1,157 @@
+using System.Text.Json.Nodes;
+using Core.Utils;
+using Core.XP;
+using Evrario.Market;
+using UI;
+using UnityEngine;
+using Xunit;
+
+public class PrizeTests
+{
+    private static void PrizeOnEveryPlatform(JsonNode settings)
+    {
+        settings["gameplaySettings"]["usePlatformAnimals"] = false;
+        settings["gameplaySettings"]["platformPrizeSettings"]["spawnChance"] = 1.1;
+        settings["gameplaySettings"]["platformPrizeSettings"]["minTimePlaying"] = -1;
+    }
+
+    private static string Equipped()
+    {
+        return InventoryItemThemeManager.Instance.GetCurrentlyEquippeditemFromCatagory(PlayerPawn.INVENTORY_CATEGORY).clientID;
+    }
+
+    [Fact]
+    public void AGiftCollectedInARunOpensAPinkRewardThatIsWorn()
+    {
+        Harness.Boot(PrizeOnEveryPlatform);
+        Harness.StartGame();
+        Harness.LayPlank(0f);
+        Engine.Wait(2f);
+        Harness.LayPlank(0f);
+        Engine.Wait(2f);
+        Assert.True(SaveDataManager.GetBool("bonus_prize_available"));
+        Harness.LayPlank(3f);
+        Engine.Wait(3f);
+        Harness.Find<ResultScreen>().OnHomePressed();
+        Engine.Step();
+        Assert.NotNull(Engine.Find("BonusGift"));
+
+        Harness.Find<BonusPrize>().OnActivePressed();
+        Assert.True(Harness.Logged("rewarded video reward_bonus_prize Finished"));
+        Assert.NotNull(Engine.Find("PinkBox"));
+        string prize = Harness.Text("ItemName");
+        Harness.Find<XPRewardScreen>().OnClosePressed();
+        Engine.Step();
+
+        Assert.Null(Engine.Find("BonusGift"));
+        Assert.Equal("Model_" + Equipped() + "(Clone)", Engine.Find("ModelContainer").transform.GetChild(0).name);
+        Assert.Equal(prize, Core.Localisation.TextManager.Get(InventoryItemThemeManager.Instance.GetItemInformation(Equipped()).localisationKey));
+    }
+
+    [Fact]
+    public void AFreePrizeIsGivenWhenItsTimerRunsOutAndTheTimerRestarts()
+    {
+        Harness.Boot();
+        Assert.Equal("FreePrizeInactive", Engine.Find("FreePrize").GetComponent<UIAnimator>().GetCurrentAnim());
+        SaveDataManager.SetLong("countdown_started_timestamp", Date.GetEpochTimeMills() - 700000);
+        Harness.Restart();
+        Assert.Equal("FreePrizeActive", Engine.Find("FreePrize").GetComponent<UIAnimator>().GetCurrentAnim());
+
+        Harness.Find<FreePrizeButton>().OnActivePressed();
+        Assert.NotNull(Engine.Find("YellowBox"));
+        Harness.Find<XPRewardScreen>().OnClosePressed();
+        Engine.Step();
+
+        Assert.Equal("FreePrizeInactive", Engine.Find("FreePrize").GetComponent<UIAnimator>().GetCurrentAnim());
+        Assert.True(Date.GetEpochTimeMills() - SaveDataManager.GetLong("countdown_started_timestamp") < 5000);
+    }
+
+    [Fact]
+    public void TheXPVideoGivesTheXPLeftToTheNextLevelAndItsReward()
+    {
+        Harness.Boot();
+        XPManager.Instance.GiveXP(12);
+
+        Harness.Find<XPVideoButton>().OnPressed();
+        Engine.Step();
+
+        Assert.Equal(1, XPManager.Instance.GetLevel());
+        Assert.Equal(0, XPManager.Instance.GetXP());
+        Assert.NotNull(Harness.Find<XPRewardScreen>());
+    }
+
+    [Fact]
+    public void APrizeSpawnsOnlyAfterTheTutorialWithNoneWaitingAndNotTooSoon()
+    {
+        Harness.Boot(PrizeOnEveryPlatform);
+        Harness.StartGame();
+        Assert.Null(Harness.NextPlatform().GetComponentInChildren<Prize>());
+
+        SaveDataManager.SetLong("end_of_ftue_time", 1);
+        Harness.Restart();
+        Harness.StartGame();
+        Assert.NotNull(Harness.NextPlatform().GetComponentInChildren<Prize>());
+
+        SaveDataManager.SetBool("bonus_prize_available", true);
+        Harness.Restart();
+        Harness.StartGame();
+        Assert.Null(Harness.NextPlatform().GetComponentInChildren<Prize>());
+
+        SaveDataManager.SetBool("bonus_prize_available", false);
+        SaveDataManager.SetLong("time_since_last_prize", Date.GetEpochTimeMills());
+        Harness.Restart();
+        Harness.StartGame();
+        Assert.Null(Harness.NextPlatform().GetComponentInChildren<Prize>());
+    }
+
+    [Fact]
+    public void TheBonusPrizeNeedsAVideoUnlessNoAdsWasBought()
+    {
+        Harness.Boot();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Harness.Find<BonusPrize>().OnActivePressed();
+        Assert.NotNull(Harness.Find<PopupNoConnection>());
+        Assert.Null(Harness.Find<XPRewardScreen>());
+
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        ProductManager.Instance.AnswerPaid();
+        Harness.Find<NoAdsButton>().OnNoAdsPressed();
+        Harness.Find<BonusPrize>().OnActivePressed();
+
+        Assert.NotNull(Harness.Find<XPRewardScreen>());
+        Assert.False(Harness.Logged("rewarded video"));
+    }
+
+    [Fact]
+    public void TheLevelGoesUpWhenTheXPReachesTheThreshold()
+    {
+        Harness.Boot();
+        XPManager.Instance.GiveXP(19);
+        Engine.Step();
+        Assert.Equal(0, XPManager.Instance.GetLevel());
+        Assert.Null(Harness.Find<XPRewardScreen>());
+
+        XPManager.Instance.GiveXP(2);
+        Engine.Step();
+
+        Assert.Equal(1, XPManager.Instance.GetLevel());
+        Assert.Equal(1, XPManager.Instance.GetXP());
+        Assert.Equal(50, XPManager.Instance.GetNextLevelXPForLevel());
+        Assert.NotNull(Harness.Find<XPRewardScreen>());
+    }
+
+    [Fact]
+    public void OwningEveryItemTakesThePrizeButtonsAway()
+    {
+        Harness.Boot();
+        foreach (string code in new[] { "PLAYER_MODEL_WORKER", "PLAYER_MODEL_PANDA", "PLAYER_MODEL_DUCK", "PLAYER_MODEL_KID", "PLAYER_MODEL_GIFT" })
+        {
+            MutationHistoryManager.Instance.DoInventoryTransaction(code, 1);
+        }
+        Harness.Restart();
+
+        Assert.True(XPManager.Instance.HasUnlockedAllItems());
+        Assert.Null(Harness.Find<BonusPrize>());
+        Assert.Null(Harness.Find<FreePrizeButton>());
+    }
+}
