@@ -20,11 +20,15 @@ public static class Harness
     public static void Boot(Action<JsonNode> settings = null)
     {
         s_settings = settings;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Application.platform = RuntimePlatform.Android;
+        Application.advertisingTrackingEnabled = true;
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Start(Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
     }
 
     /// <summary>
-    /// Closes the game and starts it again on the same save.
+    /// Closes the game and starts it again on the same save and device.
     /// </summary>
     public static void Restart()
     {
@@ -35,10 +39,6 @@ public static class Harness
     {
         Engine.Quit();
         Application.persistentDataPath = save;
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Application.platform = RuntimePlatform.Android;
-        Application.advertisingTrackingEnabled = true;
-        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         UnityEngine.Random.InitState(1);
         ServiceLog.Calls.Clear();
         AudioSource.played.Clear();
