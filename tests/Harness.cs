@@ -17,9 +17,10 @@ public static class Harness
 {
     private static Action<JsonNode> s_settings;
 
-    public static void Boot(Action<JsonNode> settings = null)
+    public static void Boot(Action<JsonNode> settings = null, int seed = 1)
     {
         s_settings = settings;
+        UnityEngine.Random.InitState(seed);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Application.platform = RuntimePlatform.Android;
         Application.advertisingTrackingEnabled = true;
@@ -39,7 +40,6 @@ public static class Harness
     {
         Engine.Quit();
         Application.persistentDataPath = save;
-        UnityEngine.Random.InitState(1);
         ServiceLog.Calls.Clear();
         AudioSource.played.Clear();
         Application.openedURLs.Clear();

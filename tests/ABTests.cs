@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using Core.Utils;
+using UnityEngine;
+using Xunit;
+
+public class ABTests
+{
+    private static string Worn()
+    {
+        return Engine.Find("ModelContainer").transform.GetChild(0).name;
+    }
+
+    [Fact]
+    public void ANewPlayerGetsAGroupItsDefaultCharacterAndKeepsThemAfterARestart()
+    {
+        Harness.Boot();
+        string group = ABGameSettings.Instance.GetCurrentGroupID();
+        string playerID = PlayerHandler.Instance.GetPlayerID();
+        Assert.True(Harness.Logged("created player " + playerID + " FTUE_ABTEST_ID=" + group));
+        string character = "Model_" + ABGameSettings.Instance.GetDefaultPlayerModelID() + "(Clone)";
+        Assert.Equal(character, Worn());
+
+        Harness.Restart();
+
+        Assert.Equal(group, ABGameSettings.Instance.GetCurrentGroupID());
+        Assert.Equal(playerID, PlayerHandler.Instance.GetPlayerID());
+        Assert.False(Harness.Logged("created player"));
+        Assert.Equal(character, Worn());
+    }
+
+    [Fact]
+    public void TheLowestRollFallsInTheFirstGroupAndTheHighestInTheLast()
+    {
+        Harness.Boot(seed: 146);
+        Assert.Equal("A", ABGameSettings.Instance.GetCurrentGroupID());
+
+        Harness.Boot(seed: 12);
+        Assert.Equal("D", ABGameSettings.Instance.GetCurrentGroupID());
+    }
+
+    [Fact]
+    public void ASavedGroupIsReloadedNotRolledAgain()
+    {
+        Harness.Boot(seed: 146);
+        SaveDataManager.SetString(BucketABSettings.AB_GROUP_KEY, "C");
+        UnityEngine.Random.InitState(146);
+        Harness.Restart();
+
+        Assert.Equal("C", ABGameSettings.Instance.GetCurrentGroupID());
+        Assert.Equal("player_model_duck", ABGameSettings.Instance.GetDefaultPlayerModelID());
+    }
+
+    [Fact]
+    public void TheGroupIsSavedInItsOwnBucket()
+    {
+        Harness.Boot();
+        string group = ABGameSettings.Instance.GetCurrentGroupID();
+
+        Dictionary<string, string> bucket = JsonSerializer.Deserialize<Dictionary<string, string>>(PlayerPrefs.GetString("BUCKET_AB_GAME_SETTINGS"));
+        Dictionary<string, string> defaultBucket = JsonSerializer.Deserialize<Dictionary<string, string>>(PlayerPrefs.GetString("BUCKET_DEFAULT"));
+        Assert.Equal(group, bucket[BucketABSettings.AB_GROUP_KEY]);
+        Assert.False(defaultBucket.ContainsKey(BucketABSettings.AB_GROUP_KEY));
+    }
+}
