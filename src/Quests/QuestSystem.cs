@@ -55,7 +55,8 @@ namespace Quests
 
         /// <summary>
         /// The quests are completed once every quest has seen the event, so a quest that a
-        /// completion starts does not see it.
+        /// completion starts does not see it, and QUEST_COMPLETE goes out once all of them are
+        /// completed, so none is started or completed again by another's QUEST_COMPLETE.
         /// </summary>
         public void SendQuestObjectiveEvent(string questObjEvent, object metaData)
         {
@@ -84,6 +85,7 @@ namespace Quests
                 }
             }
             completed.ForEach(Complete);
+            completed.ForEach(quest => SendQuestObjectiveEvent(TriggerEvents.QUEST_COMPLETE, new QuestFinishedMetadata(quest.Id)));
         }
 
         private bool IsRunning(Quest quest)
@@ -128,7 +130,6 @@ namespace Quests
                 MonoSingleton<XPManager>.Instance.GiveXP(reward.Ammount);
             }
             QuestEvents.SendQuestCompletedEvent(quest.Id);
-            SendQuestObjectiveEvent(TriggerEvents.QUEST_COMPLETE, new QuestFinishedMetadata(quest.Id));
         }
     }
 }
