@@ -108,7 +108,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Calls the handler that the object's button would call. "name#2" is the second active object
+    /// Calls the handler that the object's button would call, found on the object or the nearest
+    /// parent that has it; a disabled button takes no click. "name#2" is the second active object
     /// of that name; a clone answers to its prefab's name.
     /// </summary>
     private static void Click(string target, string handler, string number)
@@ -125,13 +126,16 @@ public static class Program
                     Console.WriteLine(parts[0] + " is disabled");
                     return;
                 }
-                foreach (Component behaviour in c.gameObject.GetComponents<Component>())
+                for (Transform owner = c.transform; owner != null; owner = owner.parent)
                 {
-                    MethodInfo method = behaviour.GetType().GetMethod(handler, BindingFlags.Public | BindingFlags.Instance);
-                    if (method != null)
+                    foreach (Component behaviour in owner.gameObject.GetComponents<Component>())
                     {
-                        method.Invoke(behaviour, number == null ? null : new object[] { int.Parse(number) });
-                        return;
+                        MethodInfo method = behaviour.GetType().GetMethod(handler, BindingFlags.Public | BindingFlags.Instance);
+                        if (method != null)
+                        {
+                            method.Invoke(behaviour, number == null ? null : new object[] { int.Parse(number) });
+                            return;
+                        }
                     }
                 }
                 Console.WriteLine(parts[0] + " has no " + handler);

@@ -73,11 +73,15 @@ namespace UnityEngine
         {
             Broadcast("OnApplicationQuit");
             PlayerPrefs.Save();
-            foreach (GameObject go in s_roots.ToArray())
+            for (int pass = 0; pass < 3 && s_roots.Count > 0; pass++)
             {
-                Object.Destroy(go);
+                // A second pass takes what the first one's OnDestroy calls made.
+                foreach (GameObject go in s_roots.ToArray())
+                {
+                    Object.Destroy(go);
+                }
+                FlushDestroyed();
             }
-            FlushDestroyed();
             s_roots.Clear();
             s_coroutines.Clear();
             s_keysDown.Clear();
