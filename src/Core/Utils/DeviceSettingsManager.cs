@@ -16,12 +16,12 @@ namespace Core.Utils
     {
         /// <summary>
         /// The two-letter country of the device's current culture; empty when the culture names
-        /// no country.
+        /// no country (the invariant culture, or a neutral one such as "de" or "zh-Hans").
         /// </summary>
         public string GetRegion()
         {
-            string culture = CultureInfo.CurrentCulture.Name;
-            return culture.Contains("-") ? new RegionInfo(culture).TwoLetterISORegionName : "";
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            return culture.Name.Length > 0 && !culture.IsNeutralCulture ? new RegionInfo(culture.Name).TwoLetterISORegionName : "";
         }
     }
 }

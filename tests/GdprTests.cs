@@ -1,0 +1,151 @@
+using System;
+using System.Globalization;
+using Core.Ads;
+using Core.GDPR;
+using Core.Localisation;
+using Core.Utils;
+using EvrarioObjects;
+using UI.Popups;
+using UnityEngine;
+using Xunit;
+
+public class GdprTests : IDisposable
+{
+    /// <summary>
+    /// Every start sets en-US before it changes the settings, so the changer sets the device's
+    /// culture, on restarts too.
+    /// </summary>
+    private static void BootIn(string culture, bool gdprEnabled = true)
+    {
+        Harness.Boot(json =>
+        {
+            json["gdpr"]["enabled"] = gdprEnabled;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+        });
+    }
+
+    private static void Agree()
+    {
+        Harness.Find<PopUpGDPR>().OnButtonPressed(0);
+        Engine.Step();
+    }
+
+    /// <summary>
+    /// The server's record of version "1" and of the device consent, which matches the device.
+    /// </summary>
+    private static void SetRecord(string status, long deviceTime)
+    {
+        ServiceLog.Calls.Clear();
+        GDPRManager.Instance.SetConsentRecord(new GDPRConsentRecord
+        {
+            consents = new[]
+            {
+                new GDPRConsentRecord.Consent { consentID = "1", status = status, deviceTime = deviceTime },
+                new GDPRConsentRecord.Consent { consentID = GDPRManager.DEVICE_CONSENT, status = "consented", deviceTime = deviceTime }
+            }
+        });
+    }
+
+    /// <summary>
+    /// GDPRManager never leaves EvrarioEvents.GameSettingsUpdated, so a closed game's manager
+    /// would sync its record into the saves of later starts; it is dropped after each test.
+    /// </summary>
+    public void Dispose()
+    {
+        GDPRManager.Instance.SetConsentRecord(null);
+    }
+
+    [Fact]
+    public void AnEUPlayerIsAskedOnceAndAgreeingGivesConsent()
+    {
+        BootIn("de-DE");
+        Assert.NotNull(Harness.Find<PopUpGDPR>());
+        Assert.Equal(TextManager.Get("GDPR.Text.1"), Harness.Text("Text"));
+        Assert.False(AdsManager.Instance.Consent);
+
+        Agree();
+        Assert.Null(Harness.Find<PopUpGDPR>());
+        Assert.True(AdsManager.Instance.Consent);
+
+        Harness.Restart();
+        Assert.Null(Harness.Find<PopUpGDPR>());
+        Assert.True(AdsManager.Instance.Consent);
+    }
+
+    [Fact]
+    public void OnlyAnEUOrUnknownRegionIsAskedWhileGdprIsOn()
+    {
+        Harness.Boot();
+        Assert.Null(Harness.Find<PopUpGDPR>());
+        Assert.True(AdsManager.Instance.Consent);
+
+        // A language with no country gives an empty region.
+        BootIn("zh-Hans");
+        Assert.NotNull(Harness.Find<PopUpGDPR>());
+
+        BootIn("de-DE", false);
+        Assert.Null(Harness.Find<PopUpGDPR>());
+    }
+
+    [Fact]
+    public void AnAnswerHoldsForItsOwnVersionOnly()
+    {
+        BootIn("de-DE");
+        Agree();
+        Harness.Restart();
+
+        GDPRData next = ScriptableObject.CreateInstance<GDPRData>();
+        next.version = "2";
+        GDPRManager.Instance.SetGDPRData(next);
+        Assert.False(AdsManager.Instance.Consent);
+
+        GDPRManager.Instance.CheckGPDR();
+        Agree();
+        Assert.True(SaveDataManager.GetBool("agreed_", "2"));
+        Assert.True(AdsManager.Instance.Consent);
+    }
+
+    [Fact]
+    public void AnAdminRevokeClearsTheAnswer()
+    {
+        BootIn("de-DE");
+        Agree();
+
+        SetRecord("admin_revoked", 0);
+        Assert.False(AdsManager.Instance.Consent);
+        Assert.False(SaveDataManager.GetBool("agreed_", "1"));
+        Assert.Equal(0, SaveDataManager.GetLong("time_agreed_", "1", -1));
+        Assert.False(Harness.Logged("GDPRServer"));
+    }
+
+    [Fact]
+    public void OnlyALocalAnswerNewerThanTheServersIsPushed()
+    {
+        BootIn("de-DE");
+        Agree();
+
+        SetRecord("refused", long.MaxValue);
+        Assert.False(Harness.Logged("GDPRServer"));
+
+        SetRecord("refused", 0);
+        Assert.True(Harness.Logged("GDPRServer: 1 agreed True"));
+        Assert.True(AdsManager.Instance.Consent);
+    }
+
+    [Fact]
+    public void DeviceTrackingOffWithdrawsConsentAndMovesItsTimeOnlyWhenItFlips()
+    {
+        BootIn("de-DE");
+        Agree();
+        SaveDataManager.SetLong("time_agreed_", GDPRManager.DEVICE_CONSENT, 5);
+
+        Engine.Pause(false);
+        Assert.Equal(5, SaveDataManager.GetLong("time_agreed_", GDPRManager.DEVICE_CONSENT, 0));
+
+        Application.advertisingTrackingEnabled = false;
+        Engine.Pause(false);
+        Assert.NotEqual(5, SaveDataManager.GetLong("time_agreed_", GDPRManager.DEVICE_CONSENT, 0));
+        Assert.False(AdsManager.Instance.Consent);
+        Assert.True(AppsFlyer.TrackingDisabled);
+    }
+}
