@@ -28,6 +28,7 @@ public static class Program
             Application.advertisingTrackingEnabled = false;
         }
         Console.WriteLine(HELP);
+        Core.Events.GeneralEvents.SystemBackPressed += () => Console.WriteLine("[back pressed]");
         SceneBuilder.Build();
         Engine.Step();
         Print();
