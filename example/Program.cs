@@ -149,14 +149,15 @@ public static class Program
     private static void Print()
     {
         Console.WriteLine("----");
+        Transform canvas = Engine.Find("Canvas").transform;
         foreach (Component c in Engine.SceneComponents(true))
         {
             string name = c.name.Replace("(Clone)", "");
-            if (!c.gameObject.activeInHierarchy || !c.transform.IsChildOf(Engine.Find("Canvas").transform))
+            if (!c.gameObject.activeInHierarchy || !c.transform.IsChildOf(canvas))
             {
                 continue;
             }
-            if (c.transform.parent == Engine.Find("Canvas").transform && c is Transform)
+            if (c.transform.parent == canvas && c is Transform)
             {
                 Console.WriteLine("[" + name + "]");
             }
