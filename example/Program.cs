@@ -179,7 +179,8 @@ public static class Program
         {
             if (c is Platform)
             {
-                platforms += " " + c.transform.position;
+                platforms += " " + c.transform.position + (c.GetComponentInChildren<Cage>() != null ? " with a cage" : "")
+                    + (c.GetComponentInChildren<Prize>() != null ? " with a gift" : "");
             }
         }
         GameObject tape = Engine.Find("TapeMeasure");
@@ -188,10 +189,10 @@ public static class Program
         Transform model = Engine.Find("ModelContainer").transform;
         bool silhouette = model.childCount > 0 && model.GetChild(model.childCount - 1).GetComponent<Renderer>().materials[1].GetColor("_ColorBot").r == 0f;
         Console.WriteLine("  world: platforms reached " + gameplay.GetNumPlatforms() + ", score " + gameplay.GetScore()
-            + ", player at " + pawn.transform.position + (pawn.IsFalling() ? " falling" : "")
+            + ", player at " + pawn.transform.position + (pawn.IsFalling() ? " falling, model at " + model.GetChild(model.childCount - 1).position : "")
             + (model.childCount > 0 ? " as " + model.GetChild(model.childCount - 1).name.Replace("(Clone)", "") : "")
-            + (silhouette ? " (silhouette)" : "") + (FTUE.Instance.GetActive(1) ? ", tutorial: hold to grow a plank"
-            : FTUE.Instance.GetActive(2) ? ", tutorial: let go to lay it and cross" : "")
+            + (silhouette ? " (silhouette)" : "") + (FTUE.Instance.GetActive(1) ? ", tutorial step 1"
+            : FTUE.Instance.GetActive(2) ? ", tutorial step 2" : "")
             + ", animals following " + Engine.Find("Animals").transform.childCount);
         Console.WriteLine("  platforms at" + platforms + (tape != null ? ", plank " + tape.transform.localScale.x.ToString("F2") + " long" : ""));
     }

@@ -52,10 +52,17 @@ public class FTUE : MonoSingleton<FTUE>
     {
         if (m_step == 2)
         {
-            m_step = 0;
-            SaveDataManager.SetLong(END_OF_FTUE_KEY, Date.GetEpochTimeMills());
-            SaveDataManager.Instance.Save(false);
-            GameEvents.SendEndTutorialEvent();
+            // It ends a frame later, so that the platform made at this arrival, which reads the
+            // step in its Start, is made in step 2.
+            Invoke(EndTutorial, 0f);
         }
+    }
+
+    private void EndTutorial()
+    {
+        m_step = 0;
+        SaveDataManager.SetLong(END_OF_FTUE_KEY, Date.GetEpochTimeMills());
+        SaveDataManager.Instance.Save(false);
+        GameEvents.SendEndTutorialEvent();
     }
 }

@@ -3,11 +3,13 @@ using UnityEngine;
 
 /// <summary>
 /// A rescued animal. A caged one waits idle in its cage until a plank hits its platform, then
-/// joins the trail. A trail one follows its target, the player or the animal ahead, keeping
+/// joins the trail. A trail one follows its target, the player or the animal ahead, walking to
 /// `spacing` behind it and facing the platform its target is heading for.
 /// </summary>
 public class FollowController : BaseBehaviour, IFollowTarget
 {
+    [SerializeField] private float m_walkSpeed = 4f;
+
     private PlayerModelAccessor m_accessor;
     private PlayerModel m_model;
     private IFollowTarget m_target;
@@ -64,7 +66,7 @@ public class FollowController : BaseBehaviour, IFollowTarget
         bool walking = m_joined && toTarget.magnitude > m_spacing + 0.01f;
         if (walking)
         {
-            transform.position = m_target.GetPosition() - toTarget.normalized * m_spacing;
+            transform.position = Vector3.MoveTowards(transform.position, m_target.GetPosition() - toTarget.normalized * m_spacing, m_walkSpeed * Time.deltaTime);
         }
         if (walking != m_walking)
         {

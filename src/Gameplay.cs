@@ -281,8 +281,16 @@ public class Gameplay : MonoSingleton<Gameplay>
     {
         m_state = State.FALLING;
         m_fallTimer = FALL_TIME;
-        m_player.Falling();
-        m_player.ThrowForward();
+        if (Vector3.Dot(m_walkTarget - m_nextPlatform.transform.position, Direction()) < 0f)
+        {
+            // A plank that ends short of the next platform drops the player into the middle of the gap.
+            m_player.ThrowIntoTheAbyss((PlankStart() + m_nextPlatform.transform.position - Direction() * m_nextPlatform.GetWidth() * 0.5f) * 0.5f);
+        }
+        else
+        {
+            m_player.Falling();
+            m_player.ThrowForward();
+        }
     }
 
     /// <summary>

@@ -5,10 +5,10 @@ using Xunit;
 
 public class AnimalTests
 {
-    private static void AnimalsOnPlatformsOneAndTwo(JsonNode settings)
+    private static void AnimalsOnPlatformsOneAndThree(JsonNode settings)
     {
         settings["gameplaySettings"]["platformAnimalSettings"]["locations"] = JsonNode.Parse(
-            "[{\"platformNumber\": 1, \"animalID\": \"animal_dog\"}, {\"platformNumber\": 2, \"animalID\": \"animal_cat\"}]");
+            "[{\"platformNumber\": 1, \"animalID\": \"animal_dog\"}, {\"platformNumber\": 3, \"animalID\": \"animal_cat\"}]");
     }
 
     private static string AnimalInTrail(int index)
@@ -22,6 +22,14 @@ public class AnimalTests
         Harness.Boot();
         Harness.StartGame();
         Assert.Equal("1", Harness.Text("PlatformsToAnimal"));
+        Harness.LayPlank(0f);
+        Engine.Wait(2f);
+        Assert.Null(Harness.Find<Cage>());
+        Harness.LayPlank(2f);
+        Engine.Wait(3f);
+        Harness.Find<ResultScreen>().OnHomePressed();
+        Engine.Step();
+        Harness.StartGame();
         Harness.LayPlank(0f);
         Engine.Wait(2f);
         Assert.NotNull(Harness.Find<Cage>());
@@ -46,11 +54,18 @@ public class AnimalTests
     [Fact]
     public void TheNewestAnimalFollowsThePlayerAndTheOthersFollowIt()
     {
-        Harness.Boot(AnimalsOnPlatformsOneAndTwo);
+        Harness.Boot(AnimalsOnPlatformsOneAndThree);
         Harness.StartGame();
+        for (int i = 0; i < 2; i++)
+        {
+            Harness.LayPlank(0f);
+            Engine.Wait(3f);
+        }
+        Transform first = TrailController.Instance.AnimalInTrail(0).transform;
+        Vector3 beside = first.position;
         Harness.LayPlank(0f);
-        Engine.Wait(3f);
-        Harness.LayPlank(0f);
+        Engine.Step();
+        Assert.True(Vector3.Distance(beside, first.position) < 0.5f);
         Engine.Wait(3f);
         Harness.LayPlank(0f);
         Engine.Wait(3f);
@@ -67,7 +82,7 @@ public class AnimalTests
     [Fact]
     public void AContinuePutsTheTrailBackWhereItWasOnTheLastPlatform()
     {
-        Harness.Boot(AnimalsOnPlatformsOneAndTwo);
+        Harness.Boot(AnimalsOnPlatformsOneAndThree);
         Harness.StartGame();
         Harness.LayPlank(0f);
         Engine.Wait(3f);

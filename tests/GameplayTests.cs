@@ -27,7 +27,15 @@ public class GameplayTests
         Assert.False(FTUE.Instance.GetActive(2));
         Assert.True(SaveDataManager.GetLong("end_of_ftue_time", -1) > 0);
 
-        Harness.LayPlank(2f);
+        Vector3 from = Harness.Find<PlayerPawn>().transform.position;
+        Vector3 to = Harness.NextPlatform().transform.position;
+        Harness.LayPlank(-1.5f);
+        Transform model = Harness.WornModel();
+        for (int i = 0; i < 150 && model.position.y > -1f; i++)
+        {
+            Engine.Step();
+        }
+        Assert.InRange(Vector3.Dot(model.position - from, (to - from).normalized), 0.75f, Vector3.Distance(from, to) - 0.75f);
         Engine.Wait(3f);
         Assert.True(Harness.Find<PlayerPawn>().IsFalling());
         Assert.NotNull(Harness.Find<ResultScreen>());

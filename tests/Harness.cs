@@ -89,6 +89,15 @@ public static class Harness
         return UnityEngine.Object.FindObjectOfType<T>();
     }
 
+    /// <summary>
+    /// The character model the player wears: the newest in the pawn's model container.
+    /// </summary>
+    public static Transform WornModel()
+    {
+        Transform models = Engine.Find("ModelContainer").transform;
+        return models.GetChild(models.childCount - 1);
+    }
+
     public static string Text(string name)
     {
         return Engine.Find(name).GetComponent<UnityEngine.UI.Text>().text;

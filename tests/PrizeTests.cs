@@ -25,13 +25,14 @@ public class PrizeTests
     {
         Harness.Boot(PrizeOnEveryPlatform);
         Harness.StartGame();
-        Harness.LayPlank(0f);
-        Engine.Wait(2f);
-        Harness.LayPlank(0f);
-        Engine.Wait(2f);
+        for (int i = 0; i < 3; i++)
+        {
+            Harness.LayPlank(0.6f);
+            Engine.Wait(2f);
+        }
         Assert.True(SaveDataManager.GetBool("bonus_prize_available"));
-        Harness.LayPlank(3f);
-        Engine.Wait(3f);
+        Harness.LayPlank(2f);
+        Engine.Wait(4f);
         Harness.Find<ResultScreen>().OnHomePressed();
         Engine.Step();
         Assert.NotNull(Engine.Find("BonusGift"));
