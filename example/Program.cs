@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    private const string HELP = "commands: touch down | touch up | click <object>[#n] <handler> [number] | key escape"
+    private const string HELP = "commands: touch down | touch up | click <button>[#n] <handler> [number] | key escape"
         + " | pause | resume | offline | online | lowmemory | wait <seconds> | quit";
 
     public static void Main(string[] args)
@@ -109,20 +109,40 @@ public static class Program
     }
 
     /// <summary>
-    /// Calls the handler that the object's button would call, found on the object or the nearest
-    /// parent that has it; a disabled button takes no click. "name#2" is the second active object
-    /// of that name; a clone answers to its prefab's name.
+    /// The screen or popup on top, the last shown under the canvas, a popup before any screen:
+    /// only its buttons take taps.
+    /// </summary>
+    private static Transform Top()
+    {
+        Transform canvas = Engine.Find("Canvas").transform;
+        Transform top = canvas;
+        for (int i = 0; i < canvas.childCount; i++)
+        {
+            Transform child = canvas.GetChild(i);
+            if (child.gameObject.activeSelf && (top.GetComponent<Core.Utils.PopupBase>() == null || child.GetComponent<Core.Utils.PopupBase>() != null))
+            {
+                top = child;
+            }
+        }
+        return top;
+    }
+
+    /// <summary>
+    /// Taps a button on the top screen: calls the handler that its onClick would call, found on the
+    /// button or the nearest parent that has it; a disabled button takes no click. "name#2" is the
+    /// second button of that name; a clone answers to its prefab's name.
     /// </summary>
     private static void Click(string target, string handler, string number)
     {
         string[] parts = target.Split('#');
         int index = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+        Transform top = Top();
         foreach (Component c in Engine.SceneComponents(true))
         {
-            if (c is Transform && c.gameObject.activeInHierarchy && c.name.Replace("(Clone)", "") == parts[0] && --index == 0)
+            if (c is Button button && c.gameObject.activeInHierarchy && c.transform.IsChildOf(top)
+                && c.name.Replace("(Clone)", "") == parts[0] && --index == 0)
             {
-                Button button = c.GetComponent<Button>();
-                if (button != null && !button.enabled)
+                if (!button.enabled)
                 {
                     Console.WriteLine(parts[0] + " is disabled");
                     return;
@@ -143,13 +163,15 @@ public static class Program
                 return;
             }
         }
-        Console.WriteLine("no " + target + " on screen");
+        Console.WriteLine("no " + target + " button on screen" + (top.parent != null ? " (" + top.name.Replace("(Clone)", "") + " is on top)" : ""));
     }
 
     private static void Print()
     {
         Console.WriteLine("----");
         Transform canvas = Engine.Find("Canvas").transform;
+        Transform top = Top();
+        string buttons = "";
         foreach (Component c in Engine.SceneComponents(true))
         {
             string name = c.name.Replace("(Clone)", "");
@@ -173,6 +195,14 @@ public static class Program
             {
                 Console.WriteLine("  " + name + " (" + anim.GetCurrentAnim() + ")");
             }
+            else if (c is Button && c.transform.IsChildOf(top))
+            {
+                buttons += " " + name;
+            }
+        }
+        if (buttons.Length > 0)
+        {
+            Console.WriteLine("  buttons:" + buttons);
         }
         string platforms = "";
         foreach (Component c in Engine.SceneComponents(true))

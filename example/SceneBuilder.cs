@@ -85,6 +85,14 @@ public static class SceneBuilder
         return Add<Image>(Node(name, parent));
     }
 
+    /// <summary>
+    /// A node with a button, which the host's click needs.
+    /// </summary>
+    private static GameObject Tap(string name, Transform parent)
+    {
+        return Add<Button>(Node(name, parent)).gameObject;
+    }
+
     private static UIAnimator Animated(GameObject go)
     {
         go.AddComponent<Animator>();
@@ -191,23 +199,27 @@ public static class SceneBuilder
         Register("Prefabs/Screens/" + ScreenID.GAMEPLAY_SCREEN, gameplay);
 
         GameObject cell = Prefab("Cell");
+        Add<Button>(cell);
         Add<PlankInventoryItemCell>(cell, "m_image", Picture("Unlocked", cell.transform), "m_lockedImage", Picture("Locked", cell.transform),
             "m_freeCellSilouhetteImage", Picture("Silhouette", cell.transform),
             "m_freeForRetentionObject", Label("FreeGift", cell.transform, "Free gift soon!").gameObject);
         GameObject shop = Prefab("ShopScreen");
         Add<MonoCategoryCustomiseScreen>(shop, "m_cellPrefab", cell.GetComponent<PlankInventoryItemCell>(),
             "m_cellContainer", Node("Cells", shop.transform).transform, "m_anim", Animated(shop));
+        Tap("CloseButton", shop.transform);
         Register("Prefabs/Screens/" + ScreenID.SHOP_SCREEN, shop);
 
         GameObject result = Prefab("ResultScreen");
         Add<ResultScreen>(result, "m_scoreText", Label("Score", result.transform),
-            "m_continueButton", Label("ContinueButton", result.transform, "Continue? Watch a video").gameObject);
+            "m_continueButton", Add<Button>(Label("ContinueButton", result.transform, "Continue? Watch a video").gameObject).gameObject);
+        Tap("HomeButton", result.transform);
         Register("Prefabs/Screens/" + ScreenID.RESULT_SCREEN, result);
 
         GameObject reward = Prefab("XPRewardScreen");
         XPRewardScreen rewardScreen = Add<XPRewardScreen>(reward,
             "m_boxes", new[] { Label("PinkBox", reward.transform, "Pink box").gameObject, Label("YellowBox", reward.transform, "Yellow box").gameObject },
             "m_itemImage", Picture("Item", reward.transform), "m_itemName", Label("ItemName", reward.transform));
+        Tap("CloseButton", reward.transform);
         Register("Prefabs/Screens/" + ScreenID.XP_REWARD_SCREEN, reward);
         return rewardScreen;
     }
@@ -221,28 +233,34 @@ public static class SceneBuilder
         settings.SetActive(false);
         GameObject hapticRow = Node("HapticRow", settings.transform);
         Add<SettingsWidget>(settings, "m_crossPromoContainer", Node("SettingsPromo", settings.transform).transform,
-            "m_crossPromoModel", Prefab("SettingsPromoModel"), "m_soundToggle", Animated(Node("SoundToggle", settings.transform)),
-            "m_hapticToggle", Animated(Node("HapticToggle", hapticRow.transform)), "m_hapticToggleGroup", hapticRow,
-            "m_restorePurchases", Node("RestorePurchases", settings.transform), "m_anim", Animated(settings));
+            "m_crossPromoModel", Prefab("SettingsPromoModel"), "m_soundToggle", Animated(Tap("SoundToggle", settings.transform)),
+            "m_hapticToggle", Animated(Tap("HapticToggle", hapticRow.transform)), "m_hapticToggleGroup", hapticRow,
+            "m_restorePurchases", Tap("RestorePurchases", settings.transform), "m_anim", Animated(settings));
+        foreach (string button in new[] { "MailButton", "TwitterButton", "FacebookButton", "CloseButton" })
+        {
+            Tap(button, settings.transform);
+        }
 
         PlankXpBar xpBar = Add<PlankXpBar>(Node("XPBar", screen), "m_XPText", Label("XP", screen), "m_xpBarText", Label("NextLevelXP", screen));
         GameObject counter = Node("CagedAnimals", screen);
         Add<CagedAnimalCounter>(counter, "m_text", Label("CagedAnimalCount", counter.transform), "m_container", counter);
-        Add<NoAdsButton>(Node("NoAdsButton", screen));
+        Add<NoAdsButton>(Tap("NoAdsButton", screen));
         GameObject bonus = Node("BonusPrize", screen);
         Add<BonusPrize>(bonus, "m_rewardScreen", reward, "m_category", "playermodel",
             "m_videoIcon", Node("BonusVideoIcon", bonus.transform),
-            "m_activeObject", Label("BonusGift", bonus.transform, "Bonus gift ready!").gameObject);
-        GameObject free = Node("FreePrize", screen);
+            "m_activeObject", Add<Button>(Label("BonusGift", bonus.transform, "Bonus gift ready!").gameObject).gameObject);
+        GameObject free = Tap("FreePrize", screen);
         Add<FreePrizeButton>(free, "m_anim", Animated(free), "m_category", "playermodel", "m_timerText", Label("FreePrizeTimer", free.transform),
             "m_xpBar", xpBar, "m_videoIcon", Node("FreePrizeVideoIcon", free.transform));
-        Add<XPVideoButton>(Node("XPVideoButton", screen), "m_rewardScreen", reward, "m_category", "playermodel");
+        Add<XPVideoButton>(Tap("XPVideoButton", screen), "m_rewardScreen", reward, "m_category", "playermodel");
 
         Add<StartScreen>(start, "m_logo", Picture("Logo", screen), "m_settingsWidget", settings,
-            "m_customiseButton", Add<Button>(Node("CustomiseButton", screen)),
+            "m_customiseButton", Tap("CustomiseButton", screen).GetComponent<Button>(),
             "m_crossPromotionAmbientContainer", Node("AmbientPromo", screen), "m_crossPromotionAmbientModel", Prefab("AmbientPromoModel"),
             "m_crossPromotionFeaturedContainer", Node("FeaturedPromo", screen), "m_crossPromotionFeaturedModel", Prefab("FeaturedPromoModel"),
             "m_colletionTutorial", Label("CollectionTutorial", screen, "See the animals you rescued!").gameObject);
+        Tap("StartButton", screen);
+        Tap("SettingsButton", screen);
         Register("Prefabs/Screens/" + ScreenID.START_SCREEN, start);
     }
 
@@ -251,14 +269,18 @@ public static class SceneBuilder
         GameObject noConnection = Prefab("PopUpNoConnection");
         Add<PopupNoConnection>(noConnection);
         Label("Message", noConnection.transform, "No connection. Check your internet and try again.");
+        Tap("OkButton", noConnection.transform);
         Register("Prefabs/PopUps/PopUpNoConnection", noConnection);
 
         GameObject gdpr = Prefab("PopUpGDPR");
         Add<PopUpGDPR>(gdpr, "m_text", Label("Text", gdpr.transform));
+        Tap("AgreeButton", gdpr.transform);
+        Tap("RefuseButton", gdpr.transform);
         Register("Prefabs/Popups/PopUpGDPR", gdpr);
 
         GameObject retention = Prefab("RetentionItemLockedPopup");
         Add<PopupRetentionItemLocked>(retention, "m_image", Picture("Item", retention.transform), "m_name", Label("ItemName", retention.transform));
+        Tap("OkButton", retention.transform);
         Register("Prefabs/Popups/RetentionItemLockedPopup", retention);
     }
 }

@@ -70,6 +70,7 @@ public class GdprTests : IDisposable
         Harness.Restart();
         Assert.Null(Harness.Find<PopUpGDPR>());
         Assert.True(AdsManager.Instance.Consent);
+        Assert.True(Harness.Logged("GDPRServer: 1 agreed True at " + SaveDataManager.GetLong("time_agreed_", "1", 0)));
     }
 
     [Fact]

@@ -20,8 +20,11 @@ public class PrizeTests
         return InventoryItemThemeManager.Instance.GetCurrentlyEquippeditemFromCatagory(PlayerPawn.INVENTORY_CATEGORY).clientID;
     }
 
-    [Fact]
-    public void AGiftCollectedInARunOpensAPinkRewardThatIsWorn()
+    /// <summary>
+    /// A run that collects the gift on the third platform, the first made after the tutorial, and
+    /// goes home, where the bonus gift shows.
+    /// </summary>
+    private static void CollectAGift()
     {
         Harness.Boot(PrizeOnEveryPlatform);
         Harness.StartGame();
@@ -36,7 +39,12 @@ public class PrizeTests
         Harness.Find<ResultScreen>().OnHomePressed();
         Engine.Step();
         Assert.NotNull(Engine.Find("BonusGift"));
+    }
 
+    [Fact]
+    public void AGiftCollectedInARunOpensAPinkRewardThatIsWorn()
+    {
+        CollectAGift();
         Harness.Find<BonusPrize>().OnActivePressed();
         Assert.True(Harness.Logged("rewarded video reward_bonus_prize Finished"));
         Assert.NotNull(Engine.Find("PinkBox"));
@@ -108,7 +116,7 @@ public class PrizeTests
     [Fact]
     public void TheBonusPrizeNeedsAVideoUnlessNoAdsWasBought()
     {
-        Harness.Boot();
+        CollectAGift();
         Application.internetReachability = NetworkReachability.NotReachable;
         Harness.Find<BonusPrize>().OnActivePressed();
         Assert.NotNull(Harness.Find<PopupNoConnection>());

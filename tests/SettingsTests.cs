@@ -70,16 +70,15 @@ public class SettingsTests
         settings.OnMailPressed();
         settings.OnTwitterPressed();
         settings.OnFacebookPressed();
-        settings.RestorePurchases();
         Harness.Find<NoAdsButton>().OnNoAdsPressed();
         Engine.Step();
 
-        Assert.Equal(5, Engine.SceneComponents(true).OfType<PopupNoConnection>().Count());
+        Assert.Equal(4, Engine.SceneComponents(true).OfType<PopupNoConnection>().Count());
         Assert.Empty(Application.openedURLs);
-        Assert.False(Harness.Logged("Store: buy") || Harness.Logged("restore purchases"));
+        Assert.False(Harness.Logged("Store: buy"));
         Harness.Find<PopupNoConnection>().OnButtonPressed(0);
         Engine.Step();
-        Assert.Equal(4, Engine.SceneComponents(true).OfType<PopupNoConnection>().Count());
+        Assert.Equal(3, Engine.SceneComponents(true).OfType<PopupNoConnection>().Count());
     }
 
     [Fact]

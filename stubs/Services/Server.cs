@@ -1,10 +1,14 @@
 // Stand-in for the game's backend: Evrario.Server with AuthDetails and FlushQueue,
 // ServerObjectBase, EvrarioServer.GDPRServer and the PlayerServer behind PlayerHandler. It keeps
-// everything in memory; creating a player assigns a new id.
+// everything in memory; creating a player assigns a new id. At boot it hands GDPRManager the
+// consents it holds for the player.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
+using Core.GDPR;
 using Core.Utils;
+using EvrarioObjects;
 
 namespace Evrario
 {
@@ -18,6 +22,16 @@ namespace Evrario
         private AuthDetails m_authDetails = new AuthDetails();
 
         public AuthDetails AuthDetails { get { return m_authDetails; } }
+
+        /// <summary>
+        /// The player is known by now, and GDPRManager made: the backend sends the player's
+        /// consent record once.
+        /// </summary>
+        protected override void Start()
+        {
+            base.Start();
+            GDPRManager.Instance.SetConsentRecord(EvrarioServer.GDPRServer.GetRecord(m_authDetails.authPlayerId));
+        }
 
         public void FlushQueue()
         {
@@ -38,12 +52,38 @@ namespace EvrarioServer
 {
     public class GDPRServer
     {
+        /// <summary>
+        /// The consents each player has sent, by player id and consent id.
+        /// </summary>
+        private static readonly Dictionary<string, Dictionary<string, GDPRConsentRecord.Consent>> s_consents
+            = new Dictionary<string, Dictionary<string, GDPRConsentRecord.Consent>>();
+
         public GDPRServer(object callbackTarget)
         {
         }
 
+        private static Dictionary<string, GDPRConsentRecord.Consent> Consents(string playerID)
+        {
+            if (!s_consents.TryGetValue(playerID, out Dictionary<string, GDPRConsentRecord.Consent> consents))
+            {
+                s_consents[playerID] = consents = new Dictionary<string, GDPRConsentRecord.Consent>();
+            }
+            return consents;
+        }
+
+        public static GDPRConsentRecord GetRecord(string playerID)
+        {
+            return new GDPRConsentRecord { consents = Consents(playerID).Values.ToArray() };
+        }
+
         public void UpdateGDPRAgreed(string consentID, bool agreed, long timeStamp)
         {
+            Consents(Evrario.Server.Instance.AuthDetails.authPlayerId)[consentID] = new GDPRConsentRecord.Consent
+            {
+                consentID = consentID,
+                status = agreed ? "consented" : "refused",
+                deviceTime = timeStamp
+            };
             ServiceLog.Record("GDPRServer: " + consentID + " agreed " + agreed + " at " + timeStamp);
         }
     }
