@@ -258,7 +258,7 @@ public static class SceneBuilder
             "m_customiseButton", Tap("CustomiseButton", screen).GetComponent<Button>(),
             "m_crossPromotionAmbientContainer", Node("AmbientPromo", screen), "m_crossPromotionAmbientModel", Prefab("AmbientPromoModel"),
             "m_crossPromotionFeaturedContainer", Node("FeaturedPromo", screen), "m_crossPromotionFeaturedModel", Prefab("FeaturedPromoModel"),
-            "m_colletionTutorial", Label("CollectionTutorial", screen, "See the animals you rescued!").gameObject);
+            "m_colletionTutorial", Label("CollectionTutorial", screen, "See your character collection!").gameObject);
         Tap("StartButton", screen);
         Tap("SettingsButton", screen);
         Register("Prefabs/Screens/" + ScreenID.START_SCREEN, start);

@@ -37,6 +37,16 @@ public class InventoryItemThemeManager : MonoSingleton<InventoryItemThemeManager
         return null;
     }
 
+    /// <summary>
+    /// The shop's rule: an item is unlocked when the player owns one, or when it is one of the
+    /// characters unlocked by default.
+    /// </summary>
+    public bool IsUnlocked(InventoryItem item)
+    {
+        return MonoSingleton<InventoryItemManager>.Instance.GetPlayerInventoryQuantityOfInventoryItem(item) >= 1
+            || GetItemInformation(item.clientID).isDefault;
+    }
+
     public InventoryItemAccessor GetCurrentlyEquippeditemFromCatagory(string category)
     {
         string clientID = SaveDataManager.GetString(EQUIPPED_KEY + category);

@@ -1,6 +1,8 @@
 using Core;
 using Core.Utils;
 using Evrario;
+using Evrario.Market;
+using EvrarioObjects;
 
 /// <summary>
 /// This game's start-up: its own player handler and settings manager, and the start screen as the
@@ -34,7 +36,21 @@ public class PlankBootstrap : Bootstrap
 
     protected override void AmmendInitList()
     {
+        m_initList.Add(GiveStartingCharacter);
         m_initList.Add(ShowStartScreen);
+    }
+
+    /// <summary>
+    /// The character that the A/B group starts the player in is the player's own.
+    /// </summary>
+    private void GiveStartingCharacter()
+    {
+        InventoryItem item = InventoryItemManager.Instance.GetInventoryItemsByCategory(new[] { PlayerPawn.INVENTORY_CATEGORY })
+            .Find(i => i.clientID == ABGameSettings.Instance.GetDefaultPlayerModelID());
+        if (!InventoryItemThemeManager.Instance.IsUnlocked(item))
+        {
+            MutationHistoryManager.Instance.DoInventoryTransaction(item.code, 1);
+        }
     }
 
     private void ShowStartScreen()

@@ -8,17 +8,29 @@ public class ABTests
 {
     private static string Worn()
     {
-        return Engine.Find("ModelContainer").transform.GetChild(0).name;
+        return Harness.WornModel().name;
     }
 
+    /// <summary>
+    /// Group D starts in the Kid, which is not one of the characters unlocked by default: the
+    /// player owns it, so it can be worn again after another.
+    /// </summary>
     [Fact]
     public void ANewPlayerGetsAGroupItsDefaultCharacterAndKeepsThemAfterARestart()
     {
-        Harness.Boot();
+        Harness.Boot(seed: 12);
         string group = ABGameSettings.Instance.GetCurrentGroupID();
         string playerID = PlayerHandler.Instance.GetPlayerID();
         Assert.True(Harness.Logged("created player " + playerID + " FTUE_ABTEST_ID=" + group));
         string character = "Model_" + ABGameSettings.Instance.GetDefaultPlayerModelID() + "(Clone)";
+        Assert.Equal("Model_player_model_kid(Clone)", character);
+        Assert.Equal(character, Worn());
+        PlankInventoryItemCell[] cells = Harness.OpenShop();
+        cells[1].OnPressed();
+        Engine.Step();
+        cells[3].OnPressed();
+        Engine.Step();
+        Assert.True(cells[3].transform.Find("Unlocked").gameObject.activeSelf);
         Assert.Equal(character, Worn());
 
         Harness.Restart();

@@ -62,6 +62,16 @@ public static class Harness
         Engine.Wait(1.5f);
     }
 
+    /// <summary>
+    /// Opens the shop from the start screen and gives its cells, in catalogue order.
+    /// </summary>
+    public static PlankInventoryItemCell[] OpenShop()
+    {
+        Find<StartScreen>().OnCustomisePressed();
+        Engine.Wait(1f);
+        return Engine.SceneComponents(true).OfType<PlankInventoryItemCell>().ToArray();
+    }
+
     public static Platform NextPlatform()
     {
         return Engine.SceneComponents(true).OfType<Platform>().Last();

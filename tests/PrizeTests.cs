@@ -135,6 +135,7 @@ public class PrizeTests
     public void TheLevelGoesUpWhenTheXPReachesTheThreshold()
     {
         Harness.Boot();
+        MutationHistoryManager.Instance.DoInventoryTransaction("PLAYER_MODEL_GIFT", 1);
         XPManager.Instance.GiveXP(19);
         Engine.Step();
         Assert.Equal(0, XPManager.Instance.GetLevel());
@@ -146,14 +147,15 @@ public class PrizeTests
         Assert.Equal(1, XPManager.Instance.GetLevel());
         Assert.Equal(1, XPManager.Instance.GetXP());
         Assert.Equal(50, XPManager.Instance.GetNextLevelXPForLevel());
-        Assert.NotNull(Harness.Find<XPRewardScreen>());
+        Assert.Equal("Kid", Harness.Text("ItemName"));
     }
 
     [Fact]
     public void OwningEveryItemTakesThePrizeButtonsAway()
     {
         Harness.Boot();
-        foreach (string code in new[] { "PLAYER_MODEL_WORKER", "PLAYER_MODEL_PANDA", "PLAYER_MODEL_DUCK", "PLAYER_MODEL_KID", "PLAYER_MODEL_GIFT" })
+        // Worker, Panda and Duck are unlocked by default, as the shop shows them.
+        foreach (string code in new[] { "PLAYER_MODEL_KID", "PLAYER_MODEL_GIFT" })
         {
             MutationHistoryManager.Instance.DoInventoryTransaction(code, 1);
         }

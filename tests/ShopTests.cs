@@ -1,5 +1,6 @@
 using System.Linq;
 using Core.Utils;
+using Core.XP;
 using Evrario.Market;
 using UI.Popups;
 using UnityEngine;
@@ -7,13 +8,6 @@ using Xunit;
 
 public class ShopTests
 {
-    private static PlankInventoryItemCell[] OpenShop()
-    {
-        Harness.Find<StartScreen>().OnCustomisePressed();
-        Engine.Wait(1f);
-        return Engine.SceneComponents(true).OfType<PlankInventoryItemCell>().ToArray();
-    }
-
     private static string Worn()
     {
         Transform models = Engine.Find("ModelContainer").transform;
@@ -29,7 +23,7 @@ public class ShopTests
     public void APressedCharacterIsShownAndEquippedOnlyWhenUnlocked()
     {
         Harness.Boot();
-        PlankInventoryItemCell[] cells = OpenShop();
+        PlankInventoryItemCell[] cells = Harness.OpenShop();
 
         cells[1].OnPressed();
         Engine.Step();
@@ -49,11 +43,29 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheCollectionHintShowsAfterARewardUntilTheShopIsOpened()
+    {
+        Harness.Boot();
+        XPManager.Instance.GiveXP(20);
+        Engine.Step();
+        Harness.Find<UI.XPRewardScreen>().OnClosePressed();
+        Engine.Wait(1f);
+        Assert.NotNull(Engine.Find("CollectionTutorial"));
+
+        Harness.OpenShop();
+        Harness.Find<UI.MonoCategoryCustomiseScreen>().OnClosePressed();
+        Engine.Wait(1f);
+        Assert.Null(Engine.Find("CollectionTutorial"));
+        Harness.Restart();
+        Assert.Null(Engine.Find("CollectionTutorial"));
+    }
+
+    [Fact]
     public void CellsShowDefaultAndOwnedItemsUnlockedAndTheRetentionGiftAsFree()
     {
         Harness.Boot();
         MutationHistoryManager.Instance.DoInventoryTransaction("PLAYER_MODEL_KID", 1);
-        PlankInventoryItemCell[] cells = OpenShop();
+        PlankInventoryItemCell[] cells = Harness.OpenShop();
 
         Assert.True(Shows(cells[0], "Unlocked"));
         Assert.True(Shows(cells[3], "Unlocked"));

@@ -30,6 +30,8 @@ namespace UI
             }
             s_isTransitioning = true;
             m_anim.PlayAnimation(ANIM_OPEN, () => s_isTransitioning = false);
+            // The start screen's collection hint has done its job once the collection is seen.
+            SaveDataManager.SetBool("showed_collection", true);
         }
 
         public void OnClosePressed()

@@ -43,7 +43,7 @@ namespace UI
             foreach (InventoryItem item in MonoSingleton<InventoryItemManager>.Instance.GetInventoryItemsByCategory(
                 PlankGameSettingsManager.Instance.GetGameSettings().xpSystemSettings.customiseSettings[0].customiseCategories))
             {
-                if (MonoSingleton<InventoryItemManager>.Instance.GetPlayerInventoryQuantityOfInventoryItem(item) == 0)
+                if (!InventoryItemThemeManager.Instance.IsUnlocked(item))
                 {
                     notOwned.Add(item);
                 }

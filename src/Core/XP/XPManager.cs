@@ -60,7 +60,7 @@ namespace Core.XP
             {
                 foreach (InventoryItem item in MonoSingleton<InventoryItemManager>.Instance.GetInventoryItemsByCategory(customise.customiseCategories))
                 {
-                    if (MonoSingleton<InventoryItemManager>.Instance.GetPlayerInventoryQuantityOfInventoryItem(item) == 0)
+                    if (!InventoryItemThemeManager.Instance.IsUnlocked(item))
                     {
                         return false;
                     }
