@@ -99,11 +99,6 @@ public static class SceneBuilder
         return go.AddComponent<UIAnimator>();
     }
 
-    private static void Register(string path, GameObject prefab)
-    {
-        Engine.Register(path, prefab);
-    }
-
     private static GameObject ThemeManager()
     {
         InventoryItemAccessor[] accessors = new InventoryItemAccessor[ITEMS.Length];
@@ -196,7 +191,7 @@ public static class SceneBuilder
         GameObject gameplay = Prefab("GameplayScreen");
         Add<UI.Screen>(gameplay);
         Add<InputTouchArea>(Node("TouchArea", gameplay.transform));
-        Register("Prefabs/Screens/" + ScreenID.GAMEPLAY_SCREEN, gameplay);
+        Engine.Register("Prefabs/Screens/" + ScreenID.GAMEPLAY_SCREEN, gameplay);
 
         GameObject cell = Prefab("Cell");
         Add<Button>(cell);
@@ -207,20 +202,20 @@ public static class SceneBuilder
         Add<MonoCategoryCustomiseScreen>(shop, "m_cellPrefab", cell.GetComponent<PlankInventoryItemCell>(),
             "m_cellContainer", Node("Cells", shop.transform).transform, "m_anim", Animated(shop));
         Tap("CloseButton", shop.transform);
-        Register("Prefabs/Screens/" + ScreenID.SHOP_SCREEN, shop);
+        Engine.Register("Prefabs/Screens/" + ScreenID.SHOP_SCREEN, shop);
 
         GameObject result = Prefab("ResultScreen");
         Add<ResultScreen>(result, "m_scoreText", Label("Score", result.transform),
             "m_continueButton", Add<Button>(Label("ContinueButton", result.transform, "Continue? Watch a video").gameObject).gameObject);
         Tap("HomeButton", result.transform);
-        Register("Prefabs/Screens/" + ScreenID.RESULT_SCREEN, result);
+        Engine.Register("Prefabs/Screens/" + ScreenID.RESULT_SCREEN, result);
 
         GameObject reward = Prefab("XPRewardScreen");
         XPRewardScreen rewardScreen = Add<XPRewardScreen>(reward,
             "m_boxes", new[] { Label("PinkBox", reward.transform, "Pink box").gameObject, Label("YellowBox", reward.transform, "Yellow box").gameObject },
             "m_itemImage", Picture("Item", reward.transform), "m_itemName", Label("ItemName", reward.transform));
         Tap("CloseButton", reward.transform);
-        Register("Prefabs/Screens/" + ScreenID.XP_REWARD_SCREEN, reward);
+        Engine.Register("Prefabs/Screens/" + ScreenID.XP_REWARD_SCREEN, reward);
         return rewardScreen;
     }
 
@@ -232,8 +227,7 @@ public static class SceneBuilder
         GameObject settings = Node("Settings", screen);
         settings.SetActive(false);
         GameObject hapticRow = Node("HapticRow", settings.transform);
-        Add<SettingsWidget>(settings, "m_crossPromoContainer", Node("SettingsPromo", settings.transform).transform,
-            "m_crossPromoModel", Prefab("SettingsPromoModel"), "m_soundToggle", Animated(Tap("SoundToggle", settings.transform)),
+        Add<SettingsWidget>(settings, "m_soundToggle", Animated(Tap("SoundToggle", settings.transform)),
             "m_hapticToggle", Animated(Tap("HapticToggle", hapticRow.transform)), "m_hapticToggleGroup", hapticRow,
             "m_restorePurchases", Tap("RestorePurchases", settings.transform), "m_anim", Animated(settings));
         foreach (string button in new[] { "MailButton", "TwitterButton", "FacebookButton", "CloseButton" })
@@ -246,13 +240,13 @@ public static class SceneBuilder
         Add<CagedAnimalCounter>(counter, "m_text", Label("CagedAnimalCount", counter.transform), "m_container", counter);
         Add<NoAdsButton>(Tap("NoAdsButton", screen));
         GameObject bonus = Node("BonusPrize", screen);
-        Add<BonusPrize>(bonus, "m_rewardScreen", reward, "m_category", "playermodel",
+        Add<BonusPrize>(bonus, "m_rewardScreen", reward,
             "m_videoIcon", Node("BonusVideoIcon", bonus.transform),
             "m_activeObject", Add<Button>(Label("BonusGift", bonus.transform, "Bonus gift ready!").gameObject).gameObject);
         GameObject free = Tap("FreePrize", screen);
-        Add<FreePrizeButton>(free, "m_anim", Animated(free), "m_category", "playermodel", "m_timerText", Label("FreePrizeTimer", free.transform),
+        Add<FreePrizeButton>(free, "m_anim", Animated(free), "m_timerText", Label("FreePrizeTimer", free.transform),
             "m_xpBar", xpBar, "m_videoIcon", Node("FreePrizeVideoIcon", free.transform));
-        Add<XPVideoButton>(Tap("XPVideoButton", screen), "m_rewardScreen", reward, "m_category", "playermodel");
+        Add<XPVideoButton>(Tap("XPVideoButton", screen));
 
         Add<StartScreen>(start, "m_logo", Picture("Logo", screen), "m_settingsWidget", settings,
             "m_customiseButton", Tap("CustomiseButton", screen).GetComponent<Button>(),
@@ -261,7 +255,7 @@ public static class SceneBuilder
             "m_colletionTutorial", Label("CollectionTutorial", screen, "See your character collection!").gameObject);
         Tap("StartButton", screen);
         Tap("SettingsButton", screen);
-        Register("Prefabs/Screens/" + ScreenID.START_SCREEN, start);
+        Engine.Register("Prefabs/Screens/" + ScreenID.START_SCREEN, start);
     }
 
     private static void BuildPopups()
@@ -270,17 +264,17 @@ public static class SceneBuilder
         Add<PopupNoConnection>(noConnection);
         Label("Message", noConnection.transform, "No connection. Check your internet and try again.");
         Tap("OkButton", noConnection.transform);
-        Register("Prefabs/PopUps/PopUpNoConnection", noConnection);
+        Engine.Register("Prefabs/PopUps/PopUpNoConnection", noConnection);
 
         GameObject gdpr = Prefab("PopUpGDPR");
         Add<PopUpGDPR>(gdpr, "m_text", Label("Text", gdpr.transform));
         Tap("AgreeButton", gdpr.transform);
         Tap("RefuseButton", gdpr.transform);
-        Register("Prefabs/Popups/PopUpGDPR", gdpr);
+        Engine.Register("Prefabs/Popups/PopUpGDPR", gdpr);
 
         GameObject retention = Prefab("RetentionItemLockedPopup");
         Add<PopupRetentionItemLocked>(retention, "m_image", Picture("Item", retention.transform), "m_name", Label("ItemName", retention.transform));
         Tap("OkButton", retention.transform);
-        Register("Prefabs/Popups/RetentionItemLockedPopup", retention);
+        Engine.Register("Prefabs/Popups/RetentionItemLockedPopup", retention);
     }
 }

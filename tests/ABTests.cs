@@ -6,11 +6,6 @@ using Xunit;
 
 public class ABTests
 {
-    private static string Worn()
-    {
-        return Harness.WornModel().name;
-    }
-
     /// <summary>
     /// Group D starts in the Kid, which is not one of the characters unlocked by default: the
     /// player owns it, so it can be worn again after another.
@@ -24,21 +19,23 @@ public class ABTests
         Assert.True(Harness.Logged("created player " + playerID + " FTUE_ABTEST_ID=" + group));
         string character = "Model_" + ABGameSettings.Instance.GetDefaultPlayerModelID() + "(Clone)";
         Assert.Equal("Model_player_model_kid(Clone)", character);
-        Assert.Equal(character, Worn());
+        Assert.Equal(character, Harness.WornModel().name);
         PlankInventoryItemCell[] cells = Harness.OpenShop();
         cells[1].OnPressed();
         Engine.Step();
         cells[3].OnPressed();
         Engine.Step();
         Assert.True(cells[3].transform.Find("Unlocked").gameObject.activeSelf);
-        Assert.Equal(character, Worn());
+        Assert.Equal(character, Harness.WornModel().name);
 
+        // A roll would give group A now.
+        UnityEngine.Random.InitState(146);
         Harness.Restart();
 
         Assert.Equal(group, ABGameSettings.Instance.GetCurrentGroupID());
         Assert.Equal(playerID, PlayerHandler.Instance.GetPlayerID());
         Assert.False(Harness.Logged("created player"));
-        Assert.Equal(character, Worn());
+        Assert.Equal(character, Harness.WornModel().name);
     }
 
     [Fact]
@@ -49,18 +46,6 @@ public class ABTests
 
         Harness.Boot(seed: 12);
         Assert.Equal("D", ABGameSettings.Instance.GetCurrentGroupID());
-    }
-
-    [Fact]
-    public void ASavedGroupIsReloadedNotRolledAgain()
-    {
-        Harness.Boot(seed: 146);
-        SaveDataManager.SetString(BucketABSettings.AB_GROUP_KEY, "C");
-        UnityEngine.Random.InitState(146);
-        Harness.Restart();
-
-        Assert.Equal("C", ABGameSettings.Instance.GetCurrentGroupID());
-        Assert.Equal("player_model_duck", ABGameSettings.Instance.GetDefaultPlayerModelID());
     }
 
     [Fact]

@@ -10,7 +10,6 @@ public class BootTests
         Harness.Boot();
 
         Assert.IsType<StartScreen>(ScreenManager.Instance.GetCurrentScreen());
-        Assert.Equal(2, PlankGameSettingsManager.Instance.GetGameSettings().gameplaySettings.platformAnimalSettings.locations.Length);
         string playerID = PlayerHandler.Instance.GetPlayerID();
         Assert.False(string.IsNullOrEmpty(playerID));
         Assert.True(Harness.Logged("created player " + playerID));

@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using Core.Ads;
+using System.Linq;
 using Core.GDPR;
 using Core.Localisation;
 using Core.Utils;
@@ -22,6 +22,14 @@ public class GdprTests : IDisposable
             json["gdpr"]["enabled"] = gdprEnabled;
             CultureInfo.CurrentCulture = new CultureInfo(culture);
         });
+    }
+
+    /// <summary>
+    /// The stand-ins' last line that starts so: what the game last told that service.
+    /// </summary>
+    private static string Last(string call)
+    {
+        return ServiceLog.Calls.Last(line => line.StartsWith(call));
     }
 
     private static void Agree()
@@ -61,15 +69,15 @@ public class GdprTests : IDisposable
         BootIn("de-DE");
         Assert.NotNull(Harness.Find<PopUpGDPR>());
         Assert.Equal(TextManager.Get("GDPR.Text.1"), Harness.Text("Text"));
-        Assert.False(AdsManager.Instance.Consent);
+        Assert.Equal("Ads: consent False", Last("Ads: consent"));
 
         Agree();
         Assert.Null(Harness.Find<PopUpGDPR>());
-        Assert.True(AdsManager.Instance.Consent);
+        Assert.Equal("Ads: consent True", Last("Ads: consent"));
 
         Harness.Restart();
         Assert.Null(Harness.Find<PopUpGDPR>());
-        Assert.True(AdsManager.Instance.Consent);
+        Assert.Equal("Ads: consent True", Last("Ads: consent"));
         Assert.True(Harness.Logged("GDPRServer: 1 agreed True at " + SaveDataManager.GetLong("time_agreed_", "1", 0)));
     }
 
@@ -78,7 +86,7 @@ public class GdprTests : IDisposable
     {
         Harness.Boot();
         Assert.Null(Harness.Find<PopUpGDPR>());
-        Assert.True(AdsManager.Instance.Consent);
+        Assert.Equal("Ads: consent True", Last("Ads: consent"));
 
         // A language with no country gives an empty region.
         BootIn("zh-Hans");
@@ -98,12 +106,12 @@ public class GdprTests : IDisposable
         GDPRData next = ScriptableObject.CreateInstance<GDPRData>();
         next.version = "2";
         GDPRManager.Instance.SetGDPRData(next);
-        Assert.False(AdsManager.Instance.Consent);
+        Assert.Equal("Ads: consent False", Last("Ads: consent"));
 
         GDPRManager.Instance.CheckGPDR();
         Agree();
         Assert.True(SaveDataManager.GetBool("agreed_", "2"));
-        Assert.True(AdsManager.Instance.Consent);
+        Assert.Equal("Ads: consent True", Last("Ads: consent"));
     }
 
     [Fact]
@@ -113,7 +121,7 @@ public class GdprTests : IDisposable
         Agree();
 
         SetRecord("admin_revoked", 0);
-        Assert.False(AdsManager.Instance.Consent);
+        Assert.Equal("Ads: consent False", Last("Ads: consent"));
         Assert.False(SaveDataManager.GetBool("agreed_", "1"));
         Assert.Equal(0, SaveDataManager.GetLong("time_agreed_", "1", -1));
         Assert.False(Harness.Logged("GDPRServer"));
@@ -130,7 +138,7 @@ public class GdprTests : IDisposable
 
         SetRecord("refused", 0);
         Assert.True(Harness.Logged("GDPRServer: 1 agreed True"));
-        Assert.True(AdsManager.Instance.Consent);
+        Assert.Equal("Ads: consent True", Last("Ads: consent"));
     }
 
     [Fact]
@@ -146,7 +154,7 @@ public class GdprTests : IDisposable
         Application.advertisingTrackingEnabled = false;
         Engine.Pause(false);
         Assert.NotEqual(5, SaveDataManager.GetLong("time_agreed_", GDPRManager.DEVICE_CONSENT, 0));
-        Assert.False(AdsManager.Instance.Consent);
-        Assert.True(AppsFlyer.TrackingDisabled);
+        Assert.Equal("Ads: consent False", Last("Ads: consent"));
+        Assert.Equal("AppsFlyer: device tracking disabled True", Last("AppsFlyer: device tracking"));
     }
 }

@@ -41,7 +41,6 @@ public static class Harness
         Engine.Quit();
         Application.persistentDataPath = save;
         ServiceLog.Calls.Clear();
-        AudioSource.played.Clear();
         Application.openedURLs.Clear();
         if (s_settings != null)
         {
@@ -106,6 +105,14 @@ public static class Harness
     {
         Transform models = Engine.Find("ModelContainer").transform;
         return models.GetChild(models.childCount - 1);
+    }
+
+    /// <summary>
+    /// The state that the named object's UIAnimator plays.
+    /// </summary>
+    public static string Anim(string name)
+    {
+        return Engine.Find(name).GetComponent<UI.UIAnimator>().GetCurrentAnim();
     }
 
     public static string Text(string name)

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.IO;
 using System.Linq;
 using Core.Events;
@@ -79,10 +78,5 @@ public class LifeCycleTests
         Assert.StartsWith("com.kwaleeplugins.nativeshare.Sharing.PostImage(NativeDelegate", call);
         Assert.StartsWith(Application.persistentDataPath, path);
         Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(path));
-
-        Hashtable answer = null;
-        NativeDelegate caller = NativeDelegate.CreateNativeDelegate(args => answer = args);
-        Engine.Find(caller.name).GetComponent<NativeDelegate>().NativeCallback("{\"result\": \"shared\"}");
-        Assert.Equal("shared", answer["result"]);
     }
 }

@@ -53,7 +53,7 @@ public class PrizeTests
         Engine.Step();
 
         Assert.Null(Engine.Find("BonusGift"));
-        Assert.Equal("Model_" + Equipped() + "(Clone)", Engine.Find("ModelContainer").transform.GetChild(0).name);
+        Assert.Equal("Model_" + Equipped() + "(Clone)", Harness.WornModel().name);
         Assert.Equal(prize, Core.Localisation.TextManager.Get(InventoryItemThemeManager.Instance.GetItemInformation(Equipped()).localisationKey));
     }
 
@@ -61,32 +61,18 @@ public class PrizeTests
     public void AFreePrizeIsGivenWhenItsTimerRunsOutAndTheTimerRestarts()
     {
         Harness.Boot();
-        Assert.Equal("FreePrizeInactive", Engine.Find("FreePrize").GetComponent<UIAnimator>().GetCurrentAnim());
+        Assert.Equal("FreePrizeInactive", Harness.Anim("FreePrize"));
         SaveDataManager.SetLong("countdown_started_timestamp", Date.GetEpochTimeMills() - 700000);
         Harness.Restart();
-        Assert.Equal("FreePrizeActive", Engine.Find("FreePrize").GetComponent<UIAnimator>().GetCurrentAnim());
+        Assert.Equal("FreePrizeActive", Harness.Anim("FreePrize"));
 
         Harness.Find<FreePrizeButton>().OnActivePressed();
         Assert.NotNull(Engine.Find("YellowBox"));
         Harness.Find<XPRewardScreen>().OnClosePressed();
         Engine.Step();
 
-        Assert.Equal("FreePrizeInactive", Engine.Find("FreePrize").GetComponent<UIAnimator>().GetCurrentAnim());
+        Assert.Equal("FreePrizeInactive", Harness.Anim("FreePrize"));
         Assert.True(Date.GetEpochTimeMills() - SaveDataManager.GetLong("countdown_started_timestamp") < 5000);
-    }
-
-    [Fact]
-    public void TheXPVideoGivesTheXPLeftToTheNextLevelAndItsReward()
-    {
-        Harness.Boot();
-        XPManager.Instance.GiveXP(12);
-
-        Harness.Find<XPVideoButton>().OnPressed();
-        Engine.Step();
-
-        Assert.Equal(1, XPManager.Instance.GetLevel());
-        Assert.Equal(0, XPManager.Instance.GetXP());
-        Assert.NotNull(Harness.Find<XPRewardScreen>());
     }
 
     [Fact]
@@ -132,7 +118,7 @@ public class PrizeTests
     }
 
     [Fact]
-    public void TheLevelGoesUpWhenTheXPReachesTheThreshold()
+    public void TheXPVideoGivesTheXPLeftToTheNextLevelAndALockedCharacter()
     {
         Harness.Boot();
         MutationHistoryManager.Instance.DoInventoryTransaction("PLAYER_MODEL_GIFT", 1);
@@ -141,11 +127,11 @@ public class PrizeTests
         Assert.Equal(0, XPManager.Instance.GetLevel());
         Assert.Null(Harness.Find<XPRewardScreen>());
 
-        XPManager.Instance.GiveXP(2);
+        Harness.Find<XPVideoButton>().OnPressed();
         Engine.Step();
 
         Assert.Equal(1, XPManager.Instance.GetLevel());
-        Assert.Equal(1, XPManager.Instance.GetXP());
+        Assert.Equal(0, XPManager.Instance.GetXP());
         Assert.Equal(50, XPManager.Instance.GetNextLevelXPForLevel());
         Assert.Equal("Kid", Harness.Text("ItemName"));
     }

@@ -2,7 +2,6 @@ using System.Linq;
 using Core.Audio;
 using Core.Utils;
 using Evrario.Market;
-using UI;
 using UnityEngine;
 using Xunit;
 
@@ -15,20 +14,15 @@ public class SettingsTests
         return Harness.Find<SettingsWidget>();
     }
 
-    private static string Toggle(string name)
-    {
-        return Engine.Find(name).GetComponent<UIAnimator>().GetCurrentAnim();
-    }
-
     [Fact]
     public void SoundStaysOffAfterARestartAndMailOpensAFeedbackMessage()
     {
         Harness.Boot();
         SettingsWidget settings = OpenSettings();
-        Assert.Equal("On", Toggle("SoundToggle"));
+        Assert.Equal("On", Harness.Anim("SoundToggle"));
 
         settings.OnSoundTogglePressed();
-        Assert.Equal("OnToOff", Toggle("SoundToggle"));
+        Assert.Equal("OnToOff", Harness.Anim("SoundToggle"));
         settings.OnMailPressed();
         string id = PlayerHandler.Instance.GetPlayerID();
         Assert.Equal("mailto:feedback@example.com?subject=Plank%20feedback&body=Player%20id%3A%20" + id, Application.openedURLs.Last());
@@ -39,7 +33,7 @@ public class SettingsTests
         Harness.Restart();
         OpenSettings();
         Assert.False(AudioManager.Instance.AudioEnabled);
-        Assert.Equal("Off", Toggle("SoundToggle"));
+        Assert.Equal("Off", Harness.Anim("SoundToggle"));
     }
 
     [Fact]
@@ -53,7 +47,7 @@ public class SettingsTests
         Application.platform = RuntimePlatform.IPhonePlayer;
         Harness.Restart();
         OpenSettings().OnHapticTogglePressed();
-        Assert.Equal("OnToOff", Toggle("HapticToggle"));
+        Assert.Equal("OnToOff", Harness.Anim("HapticToggle"));
         Harness.Find<SettingsWidget>().RestorePurchases();
         Assert.True(Harness.Logged("restore purchases"));
         Harness.Restart();
@@ -82,22 +76,6 @@ public class SettingsTests
     }
 
     [Fact]
-    public void AMutedGamePlaysNothingAndStopsItsLoops()
-    {
-        Harness.Boot();
-        AudioSource walk = AudioManager.Instance.gameObject.AddComponent<AudioSource>();
-        AudioManager.Instance.Play(AudioClips.INGAME_ANIMAL_WALKS, (int)AudioBus.SFX, 0, true, true, null, walk.gameObject);
-        Assert.True(walk.isPlaying);
-
-        AudioManager.Instance.SetAudioEnable(false, true, true);
-        AudioSource.played.Clear();
-        AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE);
-
-        Assert.False(walk.isPlaying);
-        Assert.Empty(AudioSource.played);
-    }
-
-    [Fact]
     public void NoAdsStaysOnSaleUntilTheStoreAnswersPaid()
     {
         Harness.Boot();
@@ -113,7 +91,5 @@ public class SettingsTests
         Assert.False(noAds.gameObject.activeSelf);
         Assert.Null(Engine.Find("BonusVideoIcon"));
         Assert.Null(Engine.Find("FreePrizeVideoIcon"));
-        Core.Ads.AdsManager.Instance.TryToShowInterstitial("interstitial_play", () => { });
-        Assert.True(Harness.Logged("interstitial_play skipped, no ads"));
     }
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using Core.Utils;
 using Core.XP;
 using Evrario.Market;
@@ -8,12 +7,6 @@ using Xunit;
 
 public class ShopTests
 {
-    private static string Worn()
-    {
-        Transform models = Engine.Find("ModelContainer").transform;
-        return models.GetChild(models.childCount - 1).name;
-    }
-
     private static bool Shows(PlankInventoryItemCell cell, string image)
     {
         return cell.transform.Find(image).gameObject.activeSelf;
@@ -27,11 +20,11 @@ public class ShopTests
 
         cells[1].OnPressed();
         Engine.Step();
-        Assert.Equal("Model_player_model_panda(Clone)", Worn());
+        Assert.Equal("Model_player_model_panda(Clone)", Harness.WornModel().name);
         cells[3].OnPressed();
         Engine.Step();
-        Assert.Equal("Model_player_model_kid(Clone)", Worn());
-        Assert.Equal(Color.black, Engine.Find("ModelContainer").GetComponentInChildren<Renderer>().materials[1].GetColor("_ColorBot"));
+        Assert.Equal("Model_player_model_kid(Clone)", Harness.WornModel().name);
+        Assert.Equal(Color.black, Harness.WornModel().GetComponent<Renderer>().materials[1].GetColor("_ColorBot"));
         cells[4].OnPressed();
         Assert.NotNull(Harness.Find<PopupRetentionItemLocked>());
         Harness.Find<UI.MonoCategoryCustomiseScreen>().OnClosePressed();
@@ -39,7 +32,7 @@ public class ShopTests
         Assert.NotNull(Harness.Find<StartScreen>());
 
         Harness.Restart();
-        Assert.Equal("Model_player_model_panda(Clone)", Worn());
+        Assert.Equal("Model_player_model_panda(Clone)", Harness.WornModel().name);
     }
 
     [Fact]

@@ -39,8 +39,6 @@ namespace Core.Ads
         private bool m_noAds;
         private bool m_available;
 
-        public bool Consent { get; private set; }
-
         protected override void Init()
         {
             m_available = Online();
@@ -108,7 +106,6 @@ namespace Core.Ads
 
         public void SetConsent(bool consent)
         {
-            Consent = consent;
             ServiceLog.Record("Ads: consent " + consent);
         }
     }

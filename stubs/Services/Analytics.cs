@@ -62,11 +62,8 @@ namespace Core.Utils
 
 public class AppsFlyer
 {
-    public static bool TrackingDisabled { get; private set; }
-
     public static void setDeviceTrackingDisabled(bool state)
     {
-        TrackingDisabled = state;
         ServiceLog.Record("AppsFlyer: device tracking disabled " + state);
     }
 

@@ -7,26 +7,26 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force = 0,
         Impulse = 1
     }
 
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
-        public float mass = 1f;
         public Vector3 velocity;
         public Vector3 angularVelocity;
 
+        /// <summary>
+        /// An impulse on a body of mass 1.
+        /// </summary>
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity = velocity + force / mass * (mode == ForceMode.Impulse ? 1f : Time.deltaTime);
+            velocity = velocity + force;
         }
 
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
-            angularVelocity = angularVelocity + torque / mass * (mode == ForceMode.Impulse ? 1f : Time.deltaTime);
+            angularVelocity = angularVelocity + torque;
         }
     }
 
@@ -74,14 +74,11 @@ namespace UnityEngine
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
-
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        private static readonly Vector3 GRAVITY = new Vector3(0, -9.81f, 0);
 
         private static HashSet<(Collider, Collider)> s_contacts = new HashSet<(Collider, Collider)>();
 
@@ -100,7 +97,6 @@ namespace UnityEngine
                 {
                     hitInfo.collider = box;
                     hitInfo.distance = distance;
-                    hitInfo.point = origin + direction * distance;
                 }
             }
             return hitInfo.collider != null;
@@ -162,10 +158,7 @@ namespace UnityEngine
                 }
                 if (c is Rigidbody body && !body.isKinematic)
                 {
-                    if (body.useGravity)
-                    {
-                        body.velocity = body.velocity + gravity * deltaTime;
-                    }
+                    body.velocity = body.velocity + GRAVITY * deltaTime;
                     body.transform.position = body.transform.position + body.velocity * deltaTime;
                     body.transform.rotation = Quaternion.Euler(body.angularVelocity * (deltaTime * 57.29578f)) * body.transform.rotation;
                 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's rendering, UI, animation and audio components. Nothing is drawn or heard:
 // each keeps the state the game sets (texts, sprites, colours, material values, the playing
-// animator state and its time, the clips started) so the host can show it.
+// animator state and its time, whether a sound plays) so the host can show it.
 using System;
 using System.Collections.Generic;
 
@@ -68,28 +68,22 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        private readonly string m_name;
-
-        public AnimatorStateInfo(string name, float length, float normalizedTime)
+        public AnimatorStateInfo(float length, float normalizedTime)
         {
-            m_name = name;
             this.length = length;
             this.normalizedTime = normalizedTime;
         }
 
         public float length { get; }
         public float normalizedTime { get; }
-        public bool IsName(string name) { return m_name == name; }
     }
 
     /// <summary>
-    /// Every state lasts a fixed time: its entry in stateLengths, else defaultStateLength. Both are
-    /// host settings.
+    /// Every state lasts STATE_LENGTH seconds.
     /// </summary>
     public class Animator : Behaviour
     {
-        public static float defaultStateLength = 0.5f;
-        public static readonly Dictionary<string, float> stateLengths = new Dictionary<string, float>();
+        private const float STATE_LENGTH = 0.5f;
 
         public float speed = 1f;
         private string m_state;
@@ -103,19 +97,12 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            float length = m_state != null && stateLengths.TryGetValue(m_state, out float l) ? l : defaultStateLength;
-            float elapsed = (Time.time - m_startTime) * speed;
-            return new AnimatorStateInfo(m_state, length, length <= 0f ? 1f : elapsed / length);
+            return new AnimatorStateInfo(STATE_LENGTH, (Time.time - m_startTime) * speed / STATE_LENGTH);
         }
     }
 
     public class AudioSource : Behaviour
     {
-        /// <summary>
-        /// The name of every clip that started playing, for the host.
-        /// </summary>
-        public static readonly List<string> played = new List<string>();
-
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
@@ -126,7 +113,6 @@ namespace UnityEngine
         public void Play()
         {
             m_playing = true;
-            played.Add(clip == null ? "" : clip.name);
         }
 
         public void Stop()
@@ -136,26 +122,17 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
         {
-            played.Add(oneShot.name);
         }
     }
 }
 
 namespace UnityEngine.Events
 {
+    /// <summary>
+    /// Nothing here uses it; the game's files import its namespace.
+    /// </summary>
     public class UnityEvent
     {
-        private readonly List<Action> m_listeners = new List<Action>();
-
-        public void AddListener(Action call) { m_listeners.Add(call); }
-
-        public void Invoke()
-        {
-            foreach (Action listener in m_listeners.ToArray())
-            {
-                listener();
-            }
-        }
     }
 }
 
@@ -198,8 +175,5 @@ namespace UnityEngine.UI
     /// </summary>
     public class Button : Behaviour
     {
-        private Events.UnityEvent m_onClick;
-
-        public Events.UnityEvent onClick { get { return m_onClick ?? (m_onClick = new Events.UnityEvent()); } }
     }
 }

@@ -100,7 +100,11 @@ namespace Core.Audio
             {
                 return;
             }
-            AudioSource source = owner.GetComponent<AudioSource>() ?? owner.AddComponent<AudioSource>();
+            AudioSource source = owner.GetComponent<AudioSource>();
+            if (source == null)
+            {
+                source = owner.AddComponent<AudioSource>();
+            }
             if (unique && source.isPlaying && source.clip.name == clip)
             {
                 return;
@@ -115,7 +119,10 @@ namespace Core.Audio
             {
                 source.Play();
             }
-            m_loops.Add(new KeyValuePair<int, AudioSource>(channel, source));
+            if (loop)
+            {
+                m_loops.Add(new KeyValuePair<int, AudioSource>(channel, source));
+            }
             if (onFinish != null && !loop)
             {
                 Invoke(onFinish, delay + source.clip.length);
