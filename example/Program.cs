@@ -213,6 +213,12 @@ public static class Program
                     + (c.GetComponentInChildren<Prize>() != null ? " with a gift" : "");
             }
         }
+        Transform trail = Engine.Find("Animals").transform;
+        string animals = "";
+        for (int i = 0; i < trail.childCount; i++)
+        {
+            animals += " " + trail.GetChild(i).GetComponent<FollowController>().GetAccessor().clientID + " at " + trail.GetChild(i).position;
+        }
         GameObject tape = Engine.Find("TapeMeasure");
         Gameplay gameplay = Gameplay.Instance;
         PlayerPawn pawn = gameplay.GetPlayerPawn();
@@ -223,7 +229,7 @@ public static class Program
             + (model.childCount > 0 ? " as " + model.GetChild(model.childCount - 1).name.Replace("(Clone)", "") : "")
             + (silhouette ? " (silhouette)" : "") + (FTUE.Instance.GetActive(1) ? ", tutorial step 1"
             : FTUE.Instance.GetActive(2) ? ", tutorial step 2" : "")
-            + ", animals following " + Engine.Find("Animals").transform.childCount);
+            + ", animals following:" + (animals.Length > 0 ? animals : " none"));
         Console.WriteLine("  platforms at" + platforms + (tape != null ? ", plank " + tape.transform.localScale.x.ToString("F2") + " long" : ""));
     }
 }
