@@ -10,7 +10,7 @@ using UnityEngine.UI;
 namespace UI
 {
     /// <summary>
-    /// A prize box holding one item of the customise categories that the player does not own yet:
+    /// A prize box holding one item of the customise categories that is still locked:
     /// the item is granted, equipped when asked, and shown. Closing calls onClose and sends
     /// XPRewardClosed.
     /// </summary>
@@ -39,18 +39,18 @@ namespace UI
         public void Config(Action onClose, Action onOpen = null, bool watchVideoToEquip = false, bool equip = false)
         {
             m_onClose = onClose;
-            List<InventoryItem> notOwned = new List<InventoryItem>();
+            List<InventoryItem> locked = new List<InventoryItem>();
             foreach (InventoryItem item in MonoSingleton<InventoryItemManager>.Instance.GetInventoryItemsByCategory(
                 PlankGameSettingsManager.Instance.GetGameSettings().xpSystemSettings.customiseSettings[0].customiseCategories))
             {
                 if (!InventoryItemThemeManager.Instance.IsUnlocked(item))
                 {
-                    notOwned.Add(item);
+                    locked.Add(item);
                 }
             }
-            if (notOwned.Count > 0)
+            if (locked.Count > 0)
             {
-                InventoryItem prize = notOwned[UnityEngine.Random.Range(0, notOwned.Count)];
+                InventoryItem prize = locked[UnityEngine.Random.Range(0, locked.Count)];
                 MonoSingleton<MutationHistoryManager>.Instance.DoInventoryTransaction(prize.code, 1);
                 if (equip)
                 {

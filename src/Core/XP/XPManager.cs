@@ -52,7 +52,7 @@ namespace Core.XP
         }
 
         /// <summary>
-        /// True once the player owns every item of the customise categories.
+        /// True once every item of the customise categories is unlocked, by the shop's rule.
         /// </summary>
         public bool HasUnlockedAllItems()
         {
