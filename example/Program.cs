@@ -222,11 +222,12 @@ public static class Program
         GameObject tape = Engine.Find("TapeMeasure");
         Gameplay gameplay = Gameplay.Instance;
         PlayerPawn pawn = gameplay.GetPlayerPawn();
-        Transform model = Engine.Find("ModelContainer").transform;
-        bool silhouette = model.childCount > 0 && model.GetChild(model.childCount - 1).GetComponent<Renderer>().materials[1].GetColor("_ColorBot").r == 0f;
+        Transform models = Engine.Find("ModelContainer").transform;
+        Transform worn = models.childCount > 0 ? models.GetChild(models.childCount - 1) : null;
+        bool silhouette = worn != null && worn.GetComponent<Renderer>().materials[1].GetColor("_ColorBot").r == 0f;
         Console.WriteLine("  world: platforms reached " + gameplay.GetNumPlatforms() + ", score " + gameplay.GetScore()
-            + ", player at " + pawn.transform.position + (pawn.IsFalling() ? " falling, model at " + model.GetChild(model.childCount - 1).position : "")
-            + (model.childCount > 0 ? " as " + model.GetChild(model.childCount - 1).name.Replace("(Clone)", "") : "")
+            + ", player at " + pawn.transform.position + (pawn.IsFalling() ? " falling, model at " + worn.position : "")
+            + (worn != null ? " as " + worn.name.Replace("(Clone)", "") : "")
             + (silhouette ? " (silhouette)" : "") + (FTUE.Instance.GetActive(1) ? ", tutorial step 1"
             : FTUE.Instance.GetActive(2) ? ", tutorial step 2" : "")
             + ", animals following:" + (animals.Length > 0 ? animals : " none"));
