@@ -21,15 +21,11 @@ public class AnimalTests
     {
         Harness.Boot();
         Harness.StartGame();
-        Assert.Equal("1", Harness.Text("PlatformsToAnimal"));
+        Assert.Equal("2", Harness.Text("PlatformsToAnimal"));
         Harness.LayPlank(0f);
         Engine.Wait(2f);
+        Assert.Equal("1", Harness.Text("PlatformsToAnimal"));
         Assert.Null(Harness.Find<Cage>());
-        Harness.LayPlank(2f);
-        Engine.Wait(3f);
-        Harness.Find<ResultScreen>().OnHomePressed();
-        Engine.Step();
-        Harness.StartGame();
         Harness.LayPlank(0f);
         Engine.Wait(2f);
         Assert.NotNull(Harness.Find<Cage>());
@@ -39,7 +35,7 @@ public class AnimalTests
         Assert.Equal("Dog", Harness.Text("Rescued"));
         Assert.True(SaveDataManager.GetBool("caged_animal_unlock", "animal_dog"));
         Engine.Wait(3f);
-        Assert.Equal(2, Gameplay.Instance.GetNumPlatforms());
+        Assert.Equal(3, Gameplay.Instance.GetNumPlatforms());
         Assert.Equal(1, TrailController.Instance.NumberOfAnimalsInTrail());
 
         Harness.LayPlank(2f);
