@@ -139,6 +139,15 @@ public class GdprTests : IDisposable
         SetRecord("refused", 0);
         Assert.True(Harness.Logged("GDPRServer: 1 agreed True"));
         Assert.Equal("Ads: consent True", Last("Ads: consent"));
+
+        // A record that comes before the GDPR data waits for it.
+        GDPRManager.Instance.SetGDPRData(null);
+        SetRecord("refused", 0);
+        Assert.False(Harness.Logged("GDPRServer: 1"));
+        GDPRData data = ScriptableObject.CreateInstance<GDPRData>();
+        data.version = "1";
+        GDPRManager.Instance.SetGDPRData(data);
+        Assert.True(Harness.Logged("GDPRServer: 1 agreed True"));
     }
 
     [Fact]

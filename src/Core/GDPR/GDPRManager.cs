@@ -95,6 +95,11 @@ namespace Core.GDPR
 				m_constentGiven = SaveDataManager.GetBool("agreed_", m_data.version, false);
 			}
 
+			if( m_record != null && m_hasGameSettings )
+			{
+				UpdateRecord();
+			}
+
 			UpdateConsent();
 		}
 
@@ -163,7 +168,7 @@ namespace Core.GDPR
 		{
 			m_record = record;
 
-			// Needs both the record and game settings; whichever arrives last triggers the sync.
+			// Needs the record, game settings and the GDPR data; whichever arrives last triggers the sync.
 			if( m_hasGameSettings )
 			{
 				UpdateRecord();
@@ -172,6 +177,11 @@ namespace Core.GDPR
 
 		private void UpdateRecord()
 		{
+			if( m_data == null )
+			{
+				return;
+			}
+
 			m_constentGiven = SaveDataManager.GetBool("agreed_", m_data.version, false);
 			long timeAgreed = SaveDataManager.GetLong("time_agreed_", m_data.version, 0);
 
