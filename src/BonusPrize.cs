@@ -70,7 +70,7 @@ public class BonusPrize : BaseBehaviour
 
     private void UpdateButtonState(bool available = true)
     {
-        if (!available)
+        if (!available && m_requiresAdView)
         {
             // disable the button
             m_activeObject.SetActive(false);

@@ -75,7 +75,7 @@ public class FreePrizeButton : BaseBehaviour
 	private void HandleAdAvaliability(bool available = true)
 	{
 		if (m_isActive) {
-			bool flag = available && AdsManager.Instance.CanShowUserRequestedAd("reward_free_prize");
+			bool flag = !m_requiresAdView || available && AdsManager.Instance.CanShowUserRequestedAd("reward_free_prize");
 			m_anim.PlayAnimation((!flag) ? "Empty" : "FreePrizeActive");
 		}
 	}

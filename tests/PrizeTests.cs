@@ -76,6 +76,23 @@ public class PrizeTests
     }
 
     [Fact]
+    public void AReadyFreePrizeThatNeedsNoVideoStaysActiveWhileVideosAreUnavailable()
+    {
+        Harness.Boot();
+        SaveDataManager.SetLong("countdown_started_timestamp", Date.GetEpochTimeMills() - 700000);
+        Harness.Restart();
+        ProductManager.Instance.AnswerPaid();
+        Harness.Find<NoAdsButton>().OnNoAdsPressed();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Engine.Step();
+        Assert.Equal("FreePrizeActive", Harness.Anim("FreePrize"));
+
+        Harness.Find<FreePrizeButton>().OnActivePressed();
+        Assert.NotNull(Engine.Find("YellowBox"));
+        Assert.False(Harness.Logged("rewarded video reward_free_prize"));
+    }
+
+    [Fact]
     public void APrizeSpawnsOnlyAfterTheTutorialWithNoneWaitingAndNotTooSoon()
     {
         Harness.Boot(PrizeOnEveryPlatform);
@@ -111,10 +128,14 @@ public class PrizeTests
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         ProductManager.Instance.AnswerPaid();
         Harness.Find<NoAdsButton>().OnNoAdsPressed();
+        // With no ad needed, the gift stays up while videos are unavailable.
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Engine.Step();
+        Assert.NotNull(Engine.Find("BonusGift"));
         Harness.Find<BonusPrize>().OnActivePressed();
 
         Assert.NotNull(Harness.Find<XPRewardScreen>());
-        Assert.False(Harness.Logged("rewarded video"));
+        Assert.False(Harness.Logged("rewarded video reward_bonus_prize"));
     }
 
     [Fact]
