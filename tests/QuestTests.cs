@@ -93,7 +93,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void AnAndGroupNeedsEveryObjectiveAndKeepsTheOnesAlreadyMet()
+    public void AnAndGroupNeedsEveryObjectiveAndKeepsTheOnesMetUntilAReset()
     {
         Boot();
         SubQuest part = Part("and");
@@ -104,7 +104,11 @@ public class QuestTests
 
         Send(ObjectiveEvents.TEST_OBJECTIVE);
         Assert.False(Done("and"));
+        // A reset forgets the objective already met.
+        group.Reset();
         Send(ObjectiveEvents.TIME_FINISHED);
+        Assert.False(Done("and"));
+        Send(ObjectiveEvents.TEST_OBJECTIVE);
         Assert.True(Done("and"));
     }
 

@@ -37,6 +37,16 @@ namespace Quests
             return completed;
         }
 
+        public override void Reset()
+        {
+            base.Reset();
+            // Met objectives are forgotten too, so each one has to be met again.
+            for(int i = 0; i < m_completed.Count; i++)
+            {
+                m_completed[i] = false;
+            }
+        }
+
         protected override void Save()
         {
             base.Save();
