@@ -338,14 +338,14 @@ public class PlayerPawn : BaseBehaviour, IFollowTarget {
 
 	private IEnumerator DoShowLove(GameObject heart) {
 		float heartTimer = 0;
-		// The heart is hidden after HEART_DURATION seconds but not destroyed.
+		// The heart is destroyed after HEART_DURATION seconds.
 		heart.SetActive(true);
 		Jump();
 		while(heartTimer < HEART_DURATION) {
 			heartTimer += Time.deltaTime;
 			yield return null;
 		}
-		heart.SetActive(false);
+		Destroy(heart);
 	}
 
 	public void Jump() {
