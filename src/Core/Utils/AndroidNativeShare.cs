@@ -5,8 +5,8 @@ using UnityEngine;
 namespace Core.Utils
 {
     /// <summary>
-    /// Static wrapper over a Java sharing class. Every call goes through CommonInit, which rebuilds
-    /// the Java class handle first.
+    /// Static wrapper over a Java sharing class. Every call goes through CommonInit, which makes
+    /// the Java class handle on the first call and keeps it.
     /// </summary>
     public class AndroidNativeShare
     {
@@ -19,7 +19,8 @@ namespace Core.Utils
 
         private static void CreateNativeClass()
         {
-            s_androidCls = new AndroidJavaClass("com.kwaleeplugins.nativeshare.Sharing");
+            if (s_androidCls == null)
+                s_androidCls = new AndroidJavaClass("com.kwaleeplugins.nativeshare.Sharing");
         }
 
         public static void PostUrl(string url, string message)
