@@ -75,8 +75,8 @@ public class FreePrizeButton : BaseBehaviour
 	private void HandleAdAvaliability(bool available = true)
 	{
 		if (m_isActive) {
-			bool flag = !m_requiresAdView || available && AdsManager.Instance.CanShowUserRequestedAd("reward_free_prize");
-			m_anim.PlayAnimation((!flag) ? "Empty" : "FreePrizeActive");
+			bool claimable = !m_requiresAdView || available && AdsManager.Instance.CanShowUserRequestedAd("reward_free_prize");
+			m_anim.PlayAnimation(claimable ? ANIM_FREEPRIZEACTIVE : ANIM_EMPTY);
 		}
 	}
 
@@ -94,42 +94,25 @@ public class FreePrizeButton : BaseBehaviour
 
 	private void SetTimerText()
 	{
-		TimeSpan timeSpan = TimeSpan.FromMilliseconds((double)m_remainingTime);
-		string str = TextManager.Get("Time.H");
-		string str2 = TextManager.Get("Time.M");
-		string str3 = TextManager.Get("Time.S");
+		TimeSpan timeSpan = TimeSpan.FromMilliseconds(m_remainingTime);
+		string hoursLabel = TextManager.Get("Time.H");
+		string minutesLabel = TextManager.Get("Time.M");
+		string secondsLabel = TextManager.Get("Time.S");
 		if (m_shortenTimerText) {
 			if (timeSpan.TotalHours < 1.0) {
 				if (timeSpan.TotalMinutes < 1.0) {
-					m_timerText.text = string.Format("{0:D2}<size=40>{1}</size>", timeSpan.Seconds, str3);
+					m_timerText.text = string.Format("{0:D2}<size=40>{1}</size>", timeSpan.Seconds, secondsLabel);
 				} else {
-					m_timerText.text = string.Format("{0:D2}<size=40>{1}</size> {2:D2}<size=40>{3}</size>", new object[4]
-					{
-						timeSpan.Minutes,
-						str2,
-						timeSpan.Seconds,
-						str3
-					});
+					m_timerText.text = string.Format("{0:D2}<size=40>{1}</size> {2:D2}<size=40>{3}</size>",
+						timeSpan.Minutes, minutesLabel, timeSpan.Seconds, secondsLabel);
 				}
 			} else {
-				m_timerText.text = string.Format("{0:D2}<size=40>{1}</size> {2:D2}<size=40>{3}</size>", new object[4]
-				{
-					timeSpan.Hours,
-					str,
-					timeSpan.Minutes,
-					str2
-				});
+				m_timerText.text = string.Format("{0:D2}<size=40>{1}</size> {2:D2}<size=40>{3}</size>",
+					timeSpan.Hours, hoursLabel, timeSpan.Minutes, minutesLabel);
 			}
 		} else {
-			m_timerText.text = string.Format("{0:D2}<size=40>{1}</size>:{2:D2}<size=40>{3}</size>:{4:D2}<size=40>{5}</size>", new object[6]
-			{
-				timeSpan.Hours,
-				str,
-				timeSpan.Minutes,
-				str2,
-				timeSpan.Seconds,
-				str3
-			});
+			m_timerText.text = string.Format("{0:D2}<size=40>{1}</size>:{2:D2}<size=40>{3}</size>:{4:D2}<size=40>{5}</size>",
+				timeSpan.Hours, hoursLabel, timeSpan.Minutes, minutesLabel, timeSpan.Seconds, secondsLabel);
 		}
 	}
 
@@ -137,9 +120,9 @@ public class FreePrizeButton : BaseBehaviour
 	{
 		PlankGameSettings gameSettings = PlankGameSettingsManager.Instance.GetGameSettings();
 		if (XPManager.Instance.HasUnlockedAllItems()) {
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
-		base.gameObject.SetActive(gameSettings.gameplaySettings.showFreePrizeButton);
+		gameObject.SetActive(gameSettings.gameplaySettings.showFreePrizeButton);
 		SetupAdViewRequirement();
 		m_startedTimeStamp = SaveDataManager.GetLong("countdown_started_timestamp", 0L);
 		if (m_startedTimeStamp == 0) {
@@ -157,7 +140,7 @@ public class FreePrizeButton : BaseBehaviour
 		}
 		m_isActive = (m_remainingTime <= 0);
 		if (m_anim != null) {
-			m_anim.PlayAnimation((!m_isActive) ? "FreePrizeInactive" : "FreePrizeActive");
+			m_anim.PlayAnimation(m_isActive ? ANIM_FREEPRIZEACTIVE : ANIM_FREEPRIZEINACTIVE);
 			HandleAdAvaliability();
 		}
 	}
@@ -176,8 +159,7 @@ public class FreePrizeButton : BaseBehaviour
 
 	private void CalculateRemainingTimeMills()
 	{
-		long num = Date.GetEpochTimeMills() - m_startedTimeStamp;
-		m_remainingTime = m_timerLength - num;
+		m_remainingTime = m_timerLength - (Date.GetEpochTimeMills() - m_startedTimeStamp);
 	}
 
 	public void OnApplicationPause(bool paused)
@@ -192,7 +174,7 @@ public class FreePrizeButton : BaseBehaviour
 		m_isActive = true;
 		m_remainingTime = 0L;
 		if (m_anim != null) {
-			m_anim.PlayAnimation((!m_isActive) ? "FreePrizeInactive" : "FreePrizeActive");
+			m_anim.PlayAnimation(m_isActive ? ANIM_FREEPRIZEACTIVE : ANIM_FREEPRIZEINACTIVE);
 		}
 	}
 
@@ -230,9 +212,9 @@ public class FreePrizeButton : BaseBehaviour
 
 	private void GiveReward()
 	{
-		XPRewardScreen component = PlankScreenManager.PushScreen(ScreenID.XP_REWARD_SCREEN).gameObject.GetComponent<XPRewardScreen>();
-		component.SetBoxColour(XPRewardScreen.BoxColours.YELLOW);
-		component.Config(RewardScreenCallback);
+		XPRewardScreen rewardScreen = PlankScreenManager.PushScreen(ScreenID.XP_REWARD_SCREEN).gameObject.GetComponent<XPRewardScreen>();
+		rewardScreen.SetBoxColour(XPRewardScreen.BoxColours.YELLOW);
+		rewardScreen.Config(RewardScreenCallback);
 	}
 
 	private void RewardScreenCallback()
