@@ -195,7 +195,7 @@ public class FreePrizeButton : BaseBehaviour
 	public void ActivePressed()
 	{
 		if (m_isActive) {
-			AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, 2, 1f);
+			AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, (int)AudioManager.ChannelGroup.UI, 1f);
 			if (!m_requiresAdView) {
 				GiveReward();
 			} else if (Application.internetReachability == NetworkReachability.NotReachable) {

@@ -95,7 +95,7 @@ public class SettingsWidget : BaseBehaviour
         }
         else
         {
-            AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, 2);
+            AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, (int)AudioManager.ChannelGroup.UI);
             CreateFeedbackEmail();
         }
     }
@@ -109,7 +109,7 @@ public class SettingsWidget : BaseBehaviour
         }
         else
         {
-            AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, 2);
+            AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, (int)AudioManager.ChannelGroup.UI);
             OpenEllavioTwitter();
         }
     }
@@ -124,14 +124,14 @@ public class SettingsWidget : BaseBehaviour
         }
         else
         {
-            AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, 2);
+            AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, (int)AudioManager.ChannelGroup.UI);
             OpenEllavioFacebook();
         }
     }
 
     public void OnClosePressed()
     {
-        AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_BACK, 2);
+        AudioManager.Instance.PlayOneShot(AudioClips.BUTTON_BACK, (int)AudioManager.ChannelGroup.UI);
 
         m_anim.PlayAnimation(ANIM_SETTINGSDISAPPEAR, () =>
             {
@@ -176,12 +176,12 @@ public class SettingsWidget : BaseBehaviour
         HapticFeedbackManager.Instance.SetHapticEnable(!HapticFeedbackManager.Instance.HapticEnabled, true);
         if (HapticFeedbackManager.Instance.HapticEnabled)
         {
-            AudioManager.Instance.PlayOneShot(AudioClips.MENU_TOGGLE_ON, 2);
+            AudioManager.Instance.PlayOneShot(AudioClips.MENU_TOGGLE_ON, (int)AudioManager.ChannelGroup.UI);
             m_hapticToggle.PlayAnimation(ANIM_OFFTOON);
         }
         else
         {
-            AudioManager.Instance.PlayOneShot(AudioClips.MENU_TOGGLE_OFF, 2);
+            AudioManager.Instance.PlayOneShot(AudioClips.MENU_TOGGLE_OFF, (int)AudioManager.ChannelGroup.UI);
 
             m_hapticToggle.PlayAnimation(ANIM_ONTOOFF);
         }

@@ -13,7 +13,7 @@ public class XPVideoButton : BaseBehaviour
 
     public void OnPressed()
     {
-        MonoSingleton<Core.Audio.AudioManager>.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, 2, 1f);
+        MonoSingleton<Core.Audio.AudioManager>.Instance.PlayOneShot(AudioClips.BUTTON_POSITIVE, (int)Core.Audio.AudioManager.ChannelGroup.UI, 1f);
 
         MonoSingleton<Core.Ads.AdsManager>.Instance.ShowUserRequestedAd((result) => 
         {
